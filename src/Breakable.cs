@@ -1,8 +1,6 @@
 using UnityEngine;
 using Obnotia.Utils;
-using Obnotia.Rendering;
 using Obnotia.Data;
-using Obnotia.Input;
 
 public class Breakable : Actor
 {

@@ -7,6 +7,7 @@ using Obnotia.Graphics;
 using Obnotia.Math;
 using Obnotia.Math.Easing;
 using Obnotia.Utils;
+using Easing = Obnotia.Math.Easing;
 using Sprite = Obnotia.Graphics.Sprite;
 
 public class GUIGame : MonoBehaviour

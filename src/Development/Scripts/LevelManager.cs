@@ -3,11 +3,9 @@ using System;
 using UnityEngine;
 
 using Obnotia;
-using Obnotia.Engine;
 using Obnotia.Utils;
 using Obnotia.Data;
 using Obnotia.Renlavio;
-using Obnotia.Sound;
 
 namespace EGenerator{
 	public class LevelManager{

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Obnotia.Utils;
 using Obnotia.Data;
-using Puzzles.Common;
 
 public class Scorpion : Actor
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Obnotia.Audio;
 using Obnotia.Graphics;
-using Obnotia.Device;
 using Obnotia.Renlavio;
 using Obnotia.Utils;
 using Obnotia.Math.Easing;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Obnotia.Audio;
 using Obnotia.Graphics;
-using Obnotia.Device;
 using Obnotia.Renlavio;
 using Obnotia.Utils;
 using Obnotia.Math.Easing;

@@ -1,12 +1,10 @@
 using UnityEngine;
 using Obnotia;
-using Obnotia.ECS;
 using Obnotia.Math;
 using Obnotia.Math.Easing;
 using Obnotia.Data;
 using Obnotia.Graphics;
 using Obnotia.Renlavio;
-using Obnotia.IO;
 
 public class GUICredits : FadeScreen {
 	
