@@ -18,6 +18,7 @@ public static class GameHost
 	// Registers a builder for each level and loads the first one.
 	public static void Start()
 	{
+		s_held = new Touch[0];
 		Host.inspector = Fill;
 		Register("Splash", false, typeof(GUISplash));
 		Register("Titlescreen", true, typeof(GUIMenu));

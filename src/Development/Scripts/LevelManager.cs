@@ -162,6 +162,7 @@ namespace EGenerator{
 			mFxBitten=Game.instance.fxManager().AddEffect(FX_ANI_X, FX_ANI_Y, "stand close", mMeshFxBitten, false, 1.0f);
 			Game.instance.world.restartBackgroundAnimation();
 			Game.instance.deleteActors();
+			GUIGame.instance.ShowMessageDay();
 		}
 		
 		private void OnEndFirstEffect(System.Object sender, EventArgs e){
@@ -271,6 +272,7 @@ namespace EGenerator{
 					mFxBitten.isAwaitingDeletion = true;
 					mFxBitten=null;
 					Effect fx =Game.instance.fxManager().AddEffect(FX_X, FX_Y, "open", mMeshFxBitten, false, 1.0f);
+					GUIGame.instance.HideMessageDay();
 					fx.OnEndAnimation+= new System.EventHandler(this.OnEndFirstEffect);
 					mTimeElapseMessageBitten=0;
 				}

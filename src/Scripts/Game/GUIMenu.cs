@@ -197,6 +197,12 @@ public class GUIMenu : MonoBehaviour
 		extrasCredits.touchDownSound = sndClick;
 		m_extrasPanel.AddChild(extrasCredits);
 		
+		UIButton extrasMoreGames = UIButton.CreateRelative(uiManager, "hb_moregames_n.png", "hb_moregames_d.png");
+		extrasMoreGames.PositionFromTopLeftFixed( 0.45f,0.71f );
+		extrasMoreGames.onTouchDown+=onTouchDownMoreGames;
+		extrasMoreGames.touchDownSound = sndClick;
+		m_extrasPanel.AddChild(extrasMoreGames);
+		
 		m_extrasPanel.position = UIRelative.GetScreenOffsets();
 		m_extrasPanel.hidden = true;
 		
