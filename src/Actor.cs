@@ -6,9 +6,9 @@ using Obnotia.Math;
 /// </summary>
 public class Actor : Entity {
   /// <summary>
-  /// Current state
+  /// Current state, -1 before the first one
   /// </summary>
-  protected int m_state;
+  protected int m_state = -1;
   /// <summary>
   /// Collision limits around the position
   /// </summary>
