@@ -60,6 +60,8 @@ public class Thorn : Actor {
       GotoState(ST_CATCH);
     }
     else if(m_state == ST_CATCH) {
+      // the vine holds the badger where he is: the ground does not carry it away
+      m_x += Game.instance.world.GetSpeedObjects() * dt;
       m_timer -= dt;
       m_timerRumble -= dt;
       if(m_timerRumble <= 0) {
