@@ -125,4 +125,35 @@ public class GameJobTests : HostTest
 		Assert.True(Shown("hb_tryagain_n.png"));
 		Assert.Contains(GameHost.Screen(), line => line.StartsWith("text \"" + Stats.rankName + "\""));
 	}
+
+	[Fact]
+	public void TheDayTextShowsWhileTheScreenIsClosedBetweenDays()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		string[] texts = { "The sun goes down on the desert...", "Another night, another hunt...", "The honey badger keeps walking..." };
+		string shown = null;
+		bool cleared = false;
+		for (int i = 0; i < 2000 && !cleared; i++)
+		{
+			Player player = Game.instance.player;
+			player.IncreaseHungryTime(100);
+			if (player.isSleeping)
+			{
+				Vector3 badger = player.GetClip().transform.position;
+				GameHost.Tap(badger.x + i % 7, Screen.height - badger.y - 10);
+			}
+			GameHost.Wait(0.1f);
+			string text = texts.FirstOrDefault(t => GameHost.Screen().Contains("text \"" + t + "\" 331 405"));
+			if (shown == null && text != null)
+			{
+				shown = text;
+				Assert.Equal(2, Game.instance.GetLevelManager().GetNumDay());
+				Assert.True(UIRoot.instance.hidden);
+			}
+			cleared = shown != null && text == null;
+		}
+		Assert.NotNull(shown);
+		Assert.True(cleared);
+	}
 }

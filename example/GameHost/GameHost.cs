@@ -150,7 +150,7 @@ public static class GameHost
 			}
 			foreach (UITextInstance text in UIRoot.firstManager.texts)
 			{
-				if (!string.IsNullOrEmpty(text.text) && !UIRoot.instance.hidden)
+				if (!string.IsNullOrEmpty(text.text))
 				{
 					lines.Add(string.Format(CultureInfo.InvariantCulture, "text \"{0}\" {1:0} {2:0}", text.text.Replace("\n", "\\n"), text.position.x, text.position.y));
 				}

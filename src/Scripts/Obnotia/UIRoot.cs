@@ -7,7 +7,7 @@ public class UIRoot : MonoBehaviour
 	public static UIRoot instance;
 	public static UIManager firstManager;
 
-	// Hides all UI, which then takes no touches.
+	// Hides all sprites, which then take no touches; texts stay.
 	public bool hidden;
 	// Buttons play no touchDownSound.
 	public bool mute;
