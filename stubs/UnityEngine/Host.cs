@@ -51,12 +51,6 @@ namespace UnityEngine
 			resourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		}
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		public static void RegisterLevel(string name, System.Action builder)
 		{
 			s_levels[name] = builder;

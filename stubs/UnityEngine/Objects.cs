@@ -106,13 +106,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public AudioSource audio { get { return m_gameObject.GetComponent<AudioSource>(); } }
-		public Animation animation { get { return m_gameObject.GetComponent<Animation>(); } }
-		public Renderer renderer { get { return m_gameObject.GetComponent<Renderer>(); } }
 	}
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -159,9 +156,7 @@ namespace UnityEngine
 		private Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
 
 		public void SetColor(string propertyName, Color color) { m_colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { Color c; m_colors.TryGetValue(propertyName, out c); return c; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; m_offsets.TryGetValue(propertyName, out v); return v; }
 	}
 
 	// Every clip lasts CLIP_LENGTH seconds; the frame loop advances the time.
