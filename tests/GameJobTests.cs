@@ -73,10 +73,11 @@ public class GameJobTests : HostTest
 		Assert.Equal(0f, Game.instance.world.GetSpeedObjects());
 		Assert.Equal(2, Game.currentLife);
 		Vector3 badger = Game.instance.player.GetClip().transform.position;
-		GameHost.Tap(badger.x - 5, Screen.height - badger.y - 10);
-		GameHost.Tap(badger.x, Screen.height - badger.y - 20);
+		GameHost.Tap(badger.x, Screen.height - badger.y - 10);
+		GameHost.Tap(badger.x, Screen.height - badger.y - 10);
+		GameHost.Tap(badger.x + 200, Screen.height - badger.y - 10);
 		Assert.True(Game.instance.player.isSleeping);
-		GameHost.Tap(badger.x + 5, Screen.height - badger.y - 10);
+		GameHost.Tap(badger.x, Screen.height - badger.y - 10);
 		Assert.False(Game.instance.player.isSleeping);
 		Assert.True(Happened("sound sndWakeUp"));
 		Assert.True(Shown("hb_hp01.png"));

@@ -98,10 +98,14 @@ namespace Obnotia.Renlavio
 
 		void Update()
 		{
-			m_lastTouch = Input.touchCount > 0 ? Input.GetTouch(Input.touchCount - 1).position : new Vector2(0, 0);
+			m_lastTouch = new Vector2(0, 0);
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				Touch touch = Input.GetTouch(i);
+				if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+				{
+					m_lastTouch = touch.position;
+				}
 				for (int j = m_sprites.Count - 1; j >= 0; j--)
 				{
 					UIJoystick joystick = m_sprites[j] as UIJoystick;
