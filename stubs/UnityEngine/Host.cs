@@ -31,11 +31,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject gameObject in s_objects.ToArray())
-			{
-				Remove(gameObject);
-			}
-			s_coroutines.Clear();
+			ClearScene();
 			s_events.Clear();
 			s_levels.Clear();
 			s_pendingLevel = null;
@@ -58,11 +54,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			foreach (GameObject gameObject in s_objects.ToArray())
-			{
-				Remove(gameObject);
-			}
-			s_coroutines.Clear();
+			ClearScene();
 			loadedLevel = name;
 			Record("level " + name);
 			System.Action builder;
@@ -134,6 +126,16 @@ namespace UnityEngine
 				s_pendingLevel = null;
 				LoadLevel(level);
 			}
+		}
+
+		// Destroys every GameObject of the level, with its behaviours and coroutines.
+		private static void ClearScene()
+		{
+			foreach (GameObject gameObject in s_objects.ToArray())
+			{
+				Remove(gameObject);
+			}
+			s_coroutines.Clear();
 		}
 
 		internal static void Record(string message)
