@@ -170,8 +170,12 @@ public class MenuJobTests : HostTest
 	public void UnlockablesBrowseAndPlayTheMovie()
 	{
 		PlayerPrefs.SetInt(Storage.ID_WIN_ACHIEVEMENT_59, 1);
-		PlayerPrefs.SetInt(Storage.ID_WIN_ACHIEVEMENT_66, 1);
 		StartTitle();
+		Host.LoadLevel("Unlockable");
+		Wait(0.5f);
+		Assert.False(Shown("hb_unlockable_01.jpg"));
+		PlayerPrefs.SetInt(Storage.ID_WIN_ACHIEVEMENT_62, 1);
+		PlayerPrefs.SetInt(Storage.ID_WIN_ACHIEVEMENT_69, 1);
 		Host.LoadLevel("Unlockable");
 		Wait(0.5f);
 		Assert.True(Shown("hb_unlockable_01.jpg"));

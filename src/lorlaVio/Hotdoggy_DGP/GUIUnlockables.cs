@@ -112,35 +112,35 @@ public class GUIUnlockables : FadeScreen
 		switch( m_frame )
 		{
 		case 0:
-			gotAchievement = Stats.gotAchievement[59];
-			break;
-			
-		case 1:
-			gotAchievement = Stats.gotAchievement[60];
-			break;
-			
-		case 2:
-			gotAchievement = Stats.gotAchievement[61];
-			break;
-			
-		case 3:
 			gotAchievement = Stats.gotAchievement[62];
 			break;
 			
-		case 4:
+		case 1:
 			gotAchievement = Stats.gotAchievement[63];
 			break;
 			
-		case 5:
+		case 2:
 			gotAchievement = Stats.gotAchievement[64];
 			break;
 			
-		case 6:
+		case 3:
 			gotAchievement = Stats.gotAchievement[65];
 			break;
 			
-		case 7:
+		case 4:
 			gotAchievement = Stats.gotAchievement[66];
+			break;
+			
+		case 5:
+			gotAchievement = Stats.gotAchievement[67];
+			break;
+			
+		case 6:
+			gotAchievement = Stats.gotAchievement[68];
+			break;
+			
+		case 7:
+			gotAchievement = Stats.gotAchievement[69];
 			break;
 		}
 		
