@@ -137,14 +137,7 @@ public class GameJobTests : HostTest
 		bool cleared = false;
 		for (int i = 0; i < 2000 && !cleared; i++)
 		{
-			Player player = Game.instance.player;
-			player.IncreaseHungryTime(100);
-			if (player.isSleeping)
-			{
-				Vector3 badger = player.GetClip().transform.position;
-				GameHost.Tap(badger.x + i % 7, Screen.height - badger.y - 10);
-			}
-			GameHost.Wait(0.1f);
+			PlayOn(i);
 			string text = texts.FirstOrDefault(t => GameHost.Screen().Contains("text \"" + t + "\" 331 405"));
 			if (shown == null && text != null)
 			{
@@ -156,5 +149,58 @@ public class GameJobTests : HostTest
 		}
 		Assert.NotNull(shown);
 		Assert.True(cleared);
+	}
+
+	[Fact]
+	public void EatingTheMouseOfEveryAnthillInMiceTimeGivesTheBonusBeforeTheDayEnds()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		EGenerator.LevelManager levelManager = Game.instance.GetLevelManager();
+		for (int i = 0; i < 400 && levelManager.getCurrentDay().GetSection() != 4; i++)
+		{
+			PlayOn(i);
+		}
+		Assert.Equal(4, Stats.miceDaySection4Total);
+		int points = Game.instance.getPoints();
+		// The stick's zone is the left 34% of the lower 60% of the screen: the badger heads just left of the
+		// nearest anthill or mouse ahead of him and bites when he is level with it.
+		float width = Screen.width * 0.17f, height = Screen.height * 0.3f;
+		for (int i = 0; i < 150 && Stats.totalBonusMice == 0 && levelManager.GetNumDay() == 1; i++)
+		{
+			Player player = Game.instance.player;
+			Actor target = Entities().OfType<Mouse>().Cast<Actor>()
+				.Concat(Entities().OfType<Breakable>().Where(b => b.type() == Breakable.TYPE_ANTHILL && !b.isAwaitingDeletion))
+				.Where(a => a.GetX() > player.GetX() - 20).OrderBy(a => a.GetX()).FirstOrDefault();
+			GameHost.Release();
+			if (target != null)
+			{
+				float dx = target.GetX() - 60 - player.GetX(), dy = target.GetY() - player.GetY();
+				GameHost.Hold(width + System.Math.Clamp(dx / 40, -1, 1) * width * 0.9f, Screen.height * 0.7f + System.Math.Clamp(dy / 20, -1, 1) * height * 0.9f);
+				if (System.Math.Abs(dx) < 50 && System.Math.Abs(dy) < 25)
+				{
+					GameHost.Press("hb_attack_n.png");
+				}
+			}
+			PlayOn(i);
+		}
+		GameHost.Release();
+		Assert.Equal(1, Stats.totalBonusMice);
+		Assert.Equal(4, Stats.miceDaySection4Counter);
+		Assert.True(Game.instance.getPoints() >= points + 10000);
+		Assert.Equal(1, levelManager.GetNumDay());
+	}
+
+	// A tenth of a second of play, fed, and woken with taps on him when he sleeps.
+	private void PlayOn(int i)
+	{
+		Player player = Game.instance.player;
+		player.IncreaseHungryTime(100);
+		if (player.isSleeping)
+		{
+			Vector3 badger = player.GetClip().transform.position;
+			GameHost.Tap(badger.x + i % 7, Screen.height - badger.y - 10);
+		}
+		GameHost.Wait(0.1f);
 	}
 }
