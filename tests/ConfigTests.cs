@@ -49,6 +49,20 @@ public class ConfigTests
 		Assert.False(string.IsNullOrEmpty(Stats.rankName));
 	}
 
+	[Theory]
+	[InlineData("jackal")]
+	[InlineData("eagle")]
+	public void EachThiefReadsOnlyItsOwnSection(string section)
+	{
+		string config = ((TextAsset)Resources.Load("config")).text;
+		int start = config.IndexOf("<" + section + ">");
+		XmlData settings = new XmlData("<xmlData version=\"1.0\">" + config.Substring(start, config.IndexOf("</" + section + ">") - start) + "</" + section + "></xmlData>");
+		if (section == "jackal")
+			Jackal.Load(settings);
+		else
+			Eagle.Load(settings);
+	}
+
 	[Fact]
 	public void EveryTaskOfEveryDayExistsAndItsObjectsHaveParameters()
 	{

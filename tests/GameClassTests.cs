@@ -143,6 +143,19 @@ public class GameClassTests : HostTest
 	}
 
 	[Fact]
+	public void AScorpionThatWaitsStartsWalkingWhenItsWaitIsOver()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		Scorpion scorpion = (Scorpion)Game.instance.factory.Create(Factory.ID_SCORPION_2, 900, (int)Game.instance.player.GetY() - 100);
+		Assert.Equal(1500, EGenerator.EntitiesObjects.GetParams(Factory.ID_SCORPION_2).Wait);
+		Wait(1.3f);
+		Assert.False(scorpion.GetClip().animation.IsPlaying("hb_scorpion_walk"));
+		Wait(0.4f);
+		Assert.True(scorpion.GetClip().animation.IsPlaying("hb_scorpion_walk"));
+	}
+
+	[Fact]
 	public void BeesBuzzAroundTheirBeehouseAndLeaveWhenItBreaks()
 	{
 		Game.showTutorial = false;

@@ -123,7 +123,7 @@ public class Jackal : Actor
 		COLL_LEFT = settings.getDataInt("jackal","collLeft");
 		COLL_RIGHT = settings.getDataInt("jackal","collRight");
 		COLL_UP = settings.getDataInt("jackal","collUp");
-		COLL_DOWN = settings.getDataInt("eagle","collDown");
+		COLL_DOWN = settings.getDataInt("jackal","collDown");
 		TIME_BORING = settings.getDataInt("jackal","timeBoring");
 		SPEED_TO_ITEM = settings.getDataFloat("jackal","speedToItem");
 		SPEED_TO_ESCAPE = settings.getDataFloat("jackal","speedToEscape");

@@ -124,7 +124,7 @@ public class Eagle:Actor{
 		COLL_RIGHT = settings.getDataInt("eagle", "collRight");
 		COLL_UP = settings.getDataInt("eagle", "collUp");
 		COLL_DOWN = settings.getDataInt("eagle", "collDown");
-		TIME_BORING=settings.getDataInt("jackal", "timeBoring");
+		TIME_BORING=settings.getDataInt("eagle", "timeBoring");
 		SPEED_TO_ITEM = settings.getDataFloat("eagle", "speedToItem");
 		SPEED_TO_ESCAPE = settings.getDataFloat("eagle", "speedToEscape");
 		TIME_WAIT_TO_ITEM = settings.getDataInt("eagle", "timeWaitToItem");

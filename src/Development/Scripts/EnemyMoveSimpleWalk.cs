@@ -45,8 +45,6 @@ namespace EMovePatterns{
 					m_x -= m_speed * dt;
 					break;
 			}
-			
-			m_timeWait -= dt;
 		}
 	}
 }

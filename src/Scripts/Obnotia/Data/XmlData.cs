@@ -68,7 +68,7 @@ namespace Obnotia.Data
 
 	        s = s.Trim();
 
-	        return System.Convert.ToInt32(s);
+	        return System.Convert.ToInt32(s, System.Globalization.CultureInfo.InvariantCulture);
 	    }
 
 	    public float getDataFloat(string key, string item)
@@ -79,7 +79,7 @@ namespace Obnotia.Data
 
 	        s = s.Trim();
 
-	        return (float)System.Convert.ToDouble(s);
+	        return (float)System.Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture);
 	    }
 
 	    public string getDataString(string key, string item, bool trim = true)

@@ -35,10 +35,10 @@ namespace EGenerator {
 					param.MoveType = int.Parse(values[6]);
 					param.WavePattern = int.Parse(values[7]);
 					param.Wait = int.Parse(values[8]);
-					param.SpeedRun = float.Parse(values[9]);
+					param.SpeedRun = float.Parse(values[9], System.Globalization.CultureInfo.InvariantCulture);
 					param.Amplitude = int.Parse(values[10]);
-					param.SpeedXwave = float.Parse(values[11]);
-					param.AngularSpeed = float.Parse(values[12]);
+					param.SpeedXwave = float.Parse(values[11], System.Globalization.CultureInfo.InvariantCulture);
+					param.AngularSpeed = float.Parse(values[12], System.Globalization.CultureInfo.InvariantCulture);
 					param.LimitXdash = int.Parse(values[13]);
 					
 					Objects.Add(param.Id, param);
