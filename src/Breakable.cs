@@ -353,7 +353,7 @@ public class Breakable : Actor
 						if(m_timerRockSnd >= 500)
 						{
 							m_timerRockSnd = 0;
-							GUIGame.instance.playFx(12);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_STONE_HIT);
 						}
 					}
 					
@@ -408,7 +408,7 @@ public class Breakable : Actor
 				{
 					m_clip.renderer.material.SetColor ("_Color", new Color(1.0f,1.0f,1.0f,0) );
 					GotoState(ST_FREEZE);
-					GUIGame.instance.playFx(11);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_BEEHOUSE_HIT);
 				}
 				else
 				{
@@ -448,10 +448,10 @@ public class Breakable : Actor
 					switch(m_type)
 					{
 						case TYPE_ANTHILL:
-							GUIGame.instance.playFx(10);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_ANTHILL_DESTROY);
 							break;
 						case TYPE_BEEHOUSE:
-							GUIGame.instance.playFx(7);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_BEEHOUSE_DESTROY);
 							
 							Stats.checkEatLarvas();
 							
@@ -468,11 +468,11 @@ public class Breakable : Actor
 							break;
 						case TYPE_THORN_A:
 						case TYPE_THORN_B:
-							GUIGame.instance.playFx(9);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_THORN_DESTROY);
 							break;
 						case TYPE_TRUNK_A:
 						case TYPE_TRUNK_B:
-							GUIGame.instance.playFx(8);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_WOOD_DESTROY);
 							
 							break;
 					}
@@ -507,14 +507,14 @@ public class Breakable : Actor
 							Mouse mouse = new Mouse(Mouse.meshLife, m_view, m_data3, this, m_type);
 							mouse.type = Mouse.TYPE_LIFE;
 							Game.instance.addEntity(mouse);
-							GUIGame.instance.playFx(13);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_APPEARS);
 						}
 						else if (Game.onlyPinkMice)
 						{
 							Mouse mouse = new Mouse(Mouse.meshTime, m_view, m_data3, this, m_type);
 							mouse.type = Mouse.TYPE_TIME;
 							Game.instance.addEntity(mouse);
-							GUIGame.instance.playFx(13);
+							GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_APPEARS);
 						}
 						else if(idElemento == 313)
 						{
@@ -523,14 +523,14 @@ public class Breakable : Actor
 								Mouse mouse = new Mouse(Mouse.meshTime, m_view, m_data3, this, m_type);
 								mouse.type = Mouse.TYPE_TIME;
 								Game.instance.addEntity(mouse);
-								GUIGame.instance.playFx(13);
+								GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_APPEARS);
 							}
 							else
 							{
 								Mouse mouse = new Mouse(Mouse.meshLife, m_view, m_data3, this, m_type);
 								mouse.type = Mouse.TYPE_LIFE;
 								Game.instance.addEntity(mouse);
-								GUIGame.instance.playFx(13);
+								GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_APPEARS);
 							}
 						}
 						else if(idElemento == 101 || idElemento == 102)

@@ -64,7 +64,7 @@ public class Intro {
     }
     if(!m_isPlayingSFX) {
       m_isPlayingSFX = true;
-      GUIGame.instance.playFx(34);
+      GUIGame.instance.playFx(GUIGame.FX_CODE_INTRO);
     }
     m_animals[1].SetX(m_animals[1].GetX() + Mouse.SPEED * dt * 2);
     updateAnimalAndFx(m_animals[2], ref m_smoke[0], ref m_tempo[0], dt, 1.5f);

@@ -218,11 +218,11 @@ public class Cobra : Actor
 				
 				if(m_type==TYPE_COBRA)
 				{
-					GUIGame.instance.playFx(21);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_COBRA_HIT);
 				}
 				else
 				{
-					GUIGame.instance.playFx(17);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_SNAKE_HIT);
 				}
             break;
 			case ST_ATTACK:
@@ -233,11 +233,11 @@ public class Cobra : Actor
 				
 				if(m_type==TYPE_COBRA)
 				{
-					GUIGame.instance.playFx(20);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_COBRA_ATTACK);
 				}
 				else
 				{
-					GUIGame.instance.playFx(16);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_SNAKE_ATTACK);
 				}
 			
 			break;
@@ -247,11 +247,11 @@ public class Cobra : Actor
 			
 				if(m_type==TYPE_COBRA)
 				{
-					GUIGame.instance.playFx(19);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_COBRA_SSS);
 				}
 				else
 				{
-					GUIGame.instance.playFx(15);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_SNAKE_SSS);
 				}
 			break;
         }
@@ -332,7 +332,7 @@ public class Cobra : Actor
 			
 			m_hitLifes--;
 			Game.instance.OnPlayerBiteEnemy(this);
-			GUIGame.instance.playFx(1);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAT);
 			
 			if(m_hitLifes>0)
 			{
@@ -346,11 +346,11 @@ public class Cobra : Actor
 					int randomx_ = Common.GetRandom(0,2);
 					if(randomx_==0)
 					{
-						GUIGame.instance.playFx(54);
+						GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_1);
 					}
 					else
 					{
-						GUIGame.instance.playFx(55);
+						GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_3);
 					}
 					
 					Game.instance.fxManager().AddEffect(m_x, m_y, FX_ANIM, Breakable.meshFxHbEat, true, 2.0f);
@@ -379,18 +379,18 @@ public class Cobra : Actor
 
 				if(m_type==TYPE_COBRA)
 				{
-					GUIGame.instance.playFx(22);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_COBRA_DEFEAT);
 					Stats.checkEatCobra();
 				}
 				else if (m_type==TYPE_SNAKE)
 				{
-					GUIGame.instance.playFx(18);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_SNAKE_DEFEAT);
 					
 					Stats.checkEatSnake();
 				}
 				else if (m_type==TYPE_SNAKE_BOSS)
 				{
-					GUIGame.instance.playFx(22);
+					GUIGame.instance.playFx(GUIGame.FX_CODE_COBRA_DEFEAT);
 				}
 			}
 			else

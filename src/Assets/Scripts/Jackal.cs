@@ -140,7 +140,7 @@ public class Jackal : Actor
 		switch(m_state)
 		{
 			case ST_INTRO_TO_SCENE:
-				GUIGame.instance.playFx(44);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_JACKAL_APPEARS);
 				ChangeMesh(m_meshCoyote);
 				m_move.GotoPosition(m_x+300, m_y, 0.1);
 				m_clip.animation.Play(ANIM_STAND);
@@ -170,7 +170,7 @@ public class Jackal : Actor
 				break;
 			case ST_GRAB_ITEM:
 				m_grabedItem = true;
-				GUIGame.instance.playFx(46);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_JACKAL_GRAB);
 				if(m_mouseType == Mouse.TYPE_LIFE) {
 					ChangeMesh (m_meshCoyoteGrabMouse1);
 					m_clip.animation.Play(ANIM_GRAB_MOUSE_1);
@@ -238,7 +238,7 @@ public class Jackal : Actor
 		if(m_timerMoveSound >= 550)
 		{
 			m_timerMoveSound = 0;
-			GUIGame.instance.playFx(45);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_JACKAL_MOVE);
 		}
 		
 		switch(m_state)
@@ -298,7 +298,7 @@ public class Jackal : Actor
 			GotoState(ST_HIT);
 			Game.instance.OnPlayerBiteEnemy(this);
 			Game.instance.OnPlayerBiteMouseForType(m_mouseType);
-			GUIGame.instance.playFx(1);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAT);
 
 			Game.instance.fxManager().AddEffect(m_x,m_y,FX_ANIM,Breakable.meshFxHbEat,true,1);
 		}

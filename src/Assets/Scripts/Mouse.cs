@@ -114,7 +114,7 @@ public class Mouse : Actor
 				m_move.GotoPosition(x,m_y,0);
 				m_clip.animation.Play(ANIM_RUN);
 				
-				GUIGame.instance.playFx(14);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_RUN);
 				break;
 			case ST_STAND:
 				m_clip.animation.Play(ANIM_IDLE);
@@ -150,7 +150,7 @@ public class Mouse : Actor
 			if(m_timerRunSnd >= 500)
 			{
 				m_timerRunSnd = 0;
-				GUIGame.instance.playFx(14);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_RUN);
 			}	
 		}
 		
@@ -165,11 +165,11 @@ public class Mouse : Actor
 		{
 			Game.instance.player.isEating = true;
 			Game.instance.OnPlayerBiteMouse(this);
-			GUIGame.instance.playFx(1);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAT);
 			if(type == TYPE_LIFE)
-				GUIGame.instance.playFx(6);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_GET_LIFE);
 			else if(type == TYPE_TIME)
-				GUIGame.instance.playFx(5);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_GET_TIME);
 
 			Game.instance.fxManager().AddEffect(m_x,m_y,FX_ANIM,Breakable.meshFxHbEat,true,1);
 			

@@ -448,7 +448,7 @@ public class Player : Actor {
 							ChangeMesh (m_meshHit);
 							m_clip.animation.Play (ANIM_HIT);
 							
-							GUIGame.instance.playFx (3);
+							GUIGame.instance.playFx (GUIGame.FX_CODE_HIT);
 							break;
 						case ST_CATCHED:
 							 
@@ -495,11 +495,11 @@ public class Player : Actor {
 			
 			if (m_attack_anim == ANIM_ATTACK_TREE)
 			{
-				GUIGame.instance.playFx (1);
+				GUIGame.instance.playFx (GUIGame.FX_CODE_EAT);
 			}
 			else
 			{
-				GUIGame.instance.playFx (0);
+				GUIGame.instance.playFx (GUIGame.FX_CODE_BITE);
 			}
 		}
 		
@@ -537,7 +537,7 @@ public class Player : Actor {
 		public void OnSleep ()
 		{
 				m_isSleeping = true;
-				GUIGame.instance.playFx (VOICE_GET_UP);
+				GUIGame.instance.playFx (GUIGame.FX_CODE_FALL_SLEEP);
 				GotoState (ST_HIT);
 		}
 
@@ -557,11 +557,11 @@ public class Player : Actor {
 					m_timerWalkingSnd = 0;
 					if(m_state != ST_STAND_SLEEP)
 					{
-						GUIGame.instance.playFx (2);
+						GUIGame.instance.playFx (GUIGame.FX_CODE_WALK);
 					}
 					else
 					{
-						GUIGame.instance.playFx (4);
+						GUIGame.instance.playFx (GUIGame.FX_CODE_SLEEP);
 					}
 				}
 			
@@ -635,7 +635,7 @@ public class Player : Actor {
 								Game.instance.OnPlayerAwake();
 								
 								m_timerWalkingSnd = m_timerWalkingSndCheck;
-								GUIGame.instance.playFx (VOICE_EAT_EAT_EAT);
+								GUIGame.instance.playFx (GUIGame.FX_CODE_WAKE_UP);
 								
 								Game.instance.OnPlayerAwake();
 

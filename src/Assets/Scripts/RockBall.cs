@@ -86,7 +86,7 @@ public class RockBall : Actor {
 						if(m_timerWarningSFX >= 500)
 						{
 							m_timerWarningSFX = 0;
-							GUIGame.instance.playFx (39);
+							GUIGame.instance.playFx (GUIGame.FX_CODE_STONEs_WARNING);
 						}
 						
 						m_timeElapse += dt;
@@ -133,7 +133,7 @@ public class RockBall : Actor {
 						if(m_timerRollingSFX >= 500)
 						{
 							m_timerRollingSFX = 0;
-							GUIGame.instance.playFx (38);
+							GUIGame.instance.playFx (GUIGame.FX_CODE_ROLLING_STONES);
 						}
 
 					}

@@ -139,7 +139,7 @@ public class Eagle:Actor{
 		
 		switch (state) {
 			case ST_INTRO_TO_SCENE:
-				GUIGame.instance.playFx(41);//eagle scream
+				GUIGame.instance.playFx(GUIGame.FX_CODE_EAGLE_APPEARS);//eagle scream
 				ChangeMesh(m_meshEagle);
 				m_move.GotoPosition(m_x+300, m_y, 0.1);
 				m_clip.animation.Play(ANIM_STAND);
@@ -173,7 +173,7 @@ public class Eagle:Actor{
 
 			case ST_GRAB_ITEM:
 				m_grabedItem = true;
-				GUIGame.instance.playFx(43);//eagle steal
+				GUIGame.instance.playFx(GUIGame.FX_CODE_EAGLE_GRAB);//eagle steal
 				if(m_mouseType == Mouse.TYPE_LIFE){
 					ChangeMesh(m_meshEagleWithMouse1);
 					m_clip.animation.Play(ANIM_GRAB_MOUSE_1);
@@ -200,7 +200,7 @@ public class Eagle:Actor{
 				break;
 			
 			case ST_ESCAPE_WITH_ITEM:
-				GUIGame.instance.playFx(42);//eagle escape
+				GUIGame.instance.playFx(GUIGame.FX_CODE_EAGLE_DISSAPEARS);//eagle escape
 				m_move.GotoPosition(1000, m_y, m_speedToEscape);
 				if(m_mouseType == Mouse.TYPE_LIFE){
 					ChangeMesh(m_meshEagleWithMouse1);
@@ -221,7 +221,7 @@ public class Eagle:Actor{
 				break;
 
 			case ST_ESCAPE_ALONE:
-				GUIGame.instance.playFx(42);//eagle escape
+				GUIGame.instance.playFx(GUIGame.FX_CODE_EAGLE_DISSAPEARS);//eagle escape
 				ChangeMesh(m_meshEagle);
 				m_move.GotoPosition(1000, m_y, m_speedToEscape);
 				m_clip.animation.Play(ANIM_ESCAPE_ALONE);
@@ -242,7 +242,7 @@ public class Eagle:Actor{
 		m_timerWingsFX+=dt;
 		if(m_timerWingsFX>=450){
 			m_timerWingsFX=0;
-			GUIGame.instance.playFx(40);//eagle flap sound
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAGLE_MOVE);//eagle flap sound
 		}
 
 		switch (m_state) {
@@ -302,7 +302,7 @@ public class Eagle:Actor{
 			GotoState(ST_HIT);
 			Game.instance.OnPlayerBiteEnemy(this);
 			Game.instance.OnPlayerBiteMouseForType(m_mouseType);
-			GUIGame.instance.playFx(1);//mice chewing
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAT);//mice chewing
 			Game.instance.fxManager().AddEffect(m_x, m_y, FX_ANIM, Breakable.meshFxHbEat, true, 1.0f);
 		}
 	}

@@ -178,14 +178,14 @@ namespace EGenerator{
 			mFxDay=Game.instance.fxManager().AddEffect(FX_X, FX_Y, "appear", mMeshFxDay, false, 1.0f);
 	        mFxDay.OnEndAnimation+= new System.EventHandler(this.OnEndFxAppear);
 			if(mFxAni!=null){
-				GUIGame.instance.playFx(35);//day change multiple
+				GUIGame.instance.playFx(GUIGame.FX_CODE_INTRO_ECO);//day change multiple
 				int rand=Common.GetRandom(0,6);
-				if(rand==0) GUIGame.instance.playFx(48);//chatter1
-				else if(rand==1) GUIGame.instance.playFx(49);
-				else if(rand==2) GUIGame.instance.playFx(51);//chatter3
-				else if(rand==3) GUIGame.instance.playFx(52);//chatter4
-				else if(rand==4) GUIGame.instance.playFx(53);//chatter5
-				else GUIGame.instance.playFx(47);//screech
+				if(rand==0) GUIGame.instance.playFx(GUIGame.FX_CODE_NOTHING_CANT_STOP);//chatter1
+				else if(rand==1) GUIGame.instance.playFx(GUIGame.FX_CODE_MUST_CHILL);
+				else if(rand==2) GUIGame.instance.playFx(GUIGame.FX_CODE_RUN_OVER_3);//chatter3
+				else if(rand==3) GUIGame.instance.playFx(GUIGame.FX_CODE_RUN_OVER_8);//chatter4
+				else if(rand==4) GUIGame.instance.playFx(GUIGame.FX_CODE_RUN_OVER_10);//chatter5
+				else GUIGame.instance.playFx(GUIGame.FX_CODE_DOESNT_GIVE_S);//screech
 				
 				mFxAni=Game.instance.fxManager().AddEffect(FX_ANI_X, FX_ANI_Y, "stand", mMeshFxAni, false, 1.0f);
 			}

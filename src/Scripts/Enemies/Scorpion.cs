@@ -134,19 +134,19 @@ public class Scorpion : Actor
 			case ST_HIT:
 				m_move.Pause = true;
 				m_clip.animation.Play(ANIM_HIT);
-				GUIGame.instance.playFx(25);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_SCORPION_HIT);
 				break;
 			
 			case ST_ATTACK:
 				m_move.Pause = true;
 				m_clip.animation.Play(ANIM_ATTACK);
-				GUIGame.instance.playFx(24);
+				GUIGame.instance.playFx(GUIGame.FX_CODE_SCORPION_ATTACK);
 				break;
 			
 			case ST_DEFEAT:
 				m_move.Pause = true;
 				m_clip.animation.Play(ANIM_DEFEAT);
-				GUIGame.instance.playFx(26); 
+				GUIGame.instance.playFx(GUIGame.FX_CODE_SCORPION_DEFEAT); 
 				checkEat();
 				break;
 			
@@ -275,7 +275,7 @@ public class Scorpion : Actor
 		{
 			Game.instance.player.isEating = true;
 			--m_lifes;
-			GUIGame.instance.playFx(1);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_EAT);
 			if (m_lifes <=0) 
 			{
 				isAwaitingDeletion = true;
@@ -333,9 +333,9 @@ public class ScorpionBoss : Scorpion
 	{
 		int rand = Obnotia.Utils.Common.GetRandom(0,2);
 		if (rand == 0) {
-			GUIGame.instance.playFx(54);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_1);
 		} else {
-			GUIGame.instance.playFx(55);
+			GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_3);
 		}
 		Game.instance.fxManager().AddEffect(m_x, m_y, "hb_fx_eat", Breakable.meshFxHbEat, true, 2);
 
