@@ -381,7 +381,7 @@ public class Breakable : Actor
 				{
 
 					if(m_hitLifes == 2){
-						int[] possibleVoices = new int[] { 29,30 };
+						int[] possibleVoices = new int[] { Player.VOICE_ATTACK_TREE, Player.VOICE_ATTACK_BEE };
 						int random_type = Game.instance.player.SelectVoiceFromOption(possibleVoices, current_voice_attack_beetree);
 						
 						Game.instance.player.SelectVoice(random_type);
@@ -435,7 +435,7 @@ public class Breakable : Actor
 					
 					if(m_type == TYPE_ANTHILL){
 						if(Common.GetRandom(0, 2) == 0){
-							int[] possibleVoices = new int[] { 22,23 };
+							int[] possibleVoices = new int[] { Player.VOICE_LOOK_DIGGING, Player.VOICE_LOOK_DIGGING_2 };
 							int random_type = Game.instance.player.SelectVoiceFromOption(possibleVoices, current_voice_attack_dighole);
 							
 							Game.instance.player.SelectVoice(random_type);
@@ -456,7 +456,7 @@ public class Breakable : Actor
 							Stats.checkEatLarvas();
 							
 							if(Common.GetRandom(0, 2) == 0){
-								int[] possibleVoices = new int[] { 7,8,9 };
+								int[] possibleVoices = new int[] { Player.VOICE_EWWW_DISGUSTING, Player.VOICE_HES_GETTING_STUNK, Player.VOICE_EWWWWW };
 								int random_type = Game.instance.player.SelectVoiceFromOption(possibleVoices, current_voice_disgusting);
 								
 								Game.instance.player.SelectVoice(random_type);

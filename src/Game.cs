@@ -321,7 +321,7 @@ public class Game {
       }
     }
     if(changeDialog) {
-      int[] options = {3, 4, 20, 37};
+      int[] options = {Player.VOICE_WATCH_OUT, Player.VOICE_LOOK_AT_HIM_GO, Player.VOICE_WHAT_A_CRAZY_F, Player.VOICE_CRAZY_HE_IS};
       int newSelectedVoice = Game.instance.player.SelectVoiceFromOption(options, Game.current_voice_bite_mouse);
       player.SelectVoice(newSelectedVoice);
       bool isNew =GUIGame.instance.ShowMessage(player.selectedVoiceText, player.selectedVoiceIndex, player.selectedVoiceTime, false, false);

@@ -657,60 +657,60 @@ public class GUIGame : MonoBehaviour
 	
 		switch(idSound)
 		{
-		case (FX_CODE_BITE):			audio.PlayOneShot(sndVoice01);					break;
-		case (FX_CODE_EAT):				audio.PlayOneShot(sndVoice02);					break;
-		case (FX_CODE_WALK):			audio.PlayOneShot(sndVoice03);					break;
-		case (FX_CODE_HIT):				audio.PlayOneShot(sndVoice04);					break;
-		case (FX_CODE_SLEEP):			audio.PlayOneShot(sndVoice05);					break;
-		case (FX_CODE_GET_TIME):		audio.PlayOneShot(sndVoice06);					break;
-		case (FX_CODE_GET_LIFE):		audio.PlayOneShot(sndVoice07);					break;
-		case (FX_CODE_BEEHOUSE_DESTROY):audio.PlayOneShot(sndVoice08);					break;
-		case (FX_CODE_WOOD_DESTROY):	audio.PlayOneShot(sndVoice09);					break;
-		case (FX_CODE_THORN_DESTROY):	audio.PlayOneShot(sndVoice10);					break;
-		case (FX_CODE_ANTHILL_DESTROY):	audio.PlayOneShot(sndVoice11);					break;
-		case (FX_CODE_BEEHOUSE_HIT):	audio.PlayOneShot(sndVoice12);					break;
-		case (FX_CODE_STONE_HIT):		audio.PlayOneShot(sndVoice13);					break;
-		case (FX_CODE_MOUSE_APPEARS):	audio.PlayOneShot(sndVoice14);					break;
-		case (FX_CODE_MOUSE_RUN):		audio.PlayOneShot(sndVoice15);					break;
-		case (FX_CODE_SNAKE_SSS):		audio.PlayOneShot(sndVoice16);					break;
-		case (FX_CODE_SNAKE_ATTACK):	audio.PlayOneShot(sndVoice17);					break;
-		case (FX_CODE_SNAKE_HIT):		audio.PlayOneShot(sndVoice18);					break;
-		case (FX_CODE_SNAKE_DEFEAT):	audio.PlayOneShot(sndVoice19);					break;
-		case (FX_CODE_COBRA_SSS):		audio.PlayOneShot(sndVoice20);					break;
-		case (FX_CODE_COBRA_ATTACK):	audio.PlayOneShot(sndVoice21);					break;
-		case (FX_CODE_COBRA_HIT): 		audio.PlayOneShot(sndVoice22);					break;
-		case (FX_CODE_COBRA_DEFEAT):	audio.PlayOneShot(sndVoice23);					break;
-		case (FX_CODE_SCORPION_WALK): 	audio.PlayOneShot(sndVoice24);					break;
-		case (FX_CODE_SCORPION_ATTACK): audio.PlayOneShot(sndVoice25);					break;
-		case (FX_CODE_SCORPION_HIT):	audio.PlayOneShot(sndVoice26);					break;
-		case (FX_CODE_SCORPION_DEFEAT):	audio.PlayOneShot(sndVoice27);					break;
-		case (FX_CODE_WAKE_UP):			
-		case (FX_CODE_SWITCH_DAY+9):	audio.PlayOneShot(sndVoice28);					break;
-		case (FX_CODE_FALL_SLEEP):		audio.PlayOneShot(sndVoice29);					break;
-		case (FX_CODE_TIME_UP):			audio.PlayOneShot(sndVoice30);					break;
-		case (FX_CODE_NEXT_DAY):		audio.PlayOneShot(sndVoice31);					break;
-		case (FX_CODE_SWITCH_DAY):		audio.PlayOneShot(sndVoice32);					break;
-		case (FX_CODE_SWITCH_DAY+1):	audio.PlayOneShot(sndVoice33);					break;
-		case (FX_CODE_SWITCH_DAY+2):	audio.PlayOneShot(sndVoice34);					break;
-		case (FX_CODE_SWITCH_DAY+3):	audio.PlayOneShot(sndVoice35);					break;
-		case (FX_CODE_SWITCH_DAY+4):	audio.PlayOneShot(sndVoice25Runs);				break;
-		case (FX_CODE_SWITCH_DAY+5):	audio.PlayOneShot(sndVoice26Runs);				break;
-		case (FX_CODE_SWITCH_DAY+6):	audio.PlayOneShot(sndVoice27Runs);				break;
-		case (FX_CODE_SWITCH_DAY+7):	audio.PlayOneShot(sndVoice32IniAnimation1);		break;
-		case (FX_CODE_SWITCH_DAY+8):	audio.PlayOneShot(sndVoice33IniAnimation6);		break;
-		case (FX_CODE_SWITCH_DAY+10):	audio.PlayOneShot(sndVoiceCaptionsOff);			break;
-		case (FX_CODE_SWITCH_DAY+11):	audio.PlayOneShot(sndVoiceTutorialDying1);		break;
-		case (FX_CODE_SWITCH_DAY+12):	audio.PlayOneShot(sndVoiceTutorialDying2);		break;
-		case (FX_CODE_SWITCH_DAY+13):	audio.PlayOneShot(sndVoiceTutorialEagle1);		break;
-		case (FX_CODE_SWITCH_DAY+14):	audio.PlayOneShot(sndVoiceTutorialEagle2);		break;
-		case (FX_CODE_SWITCH_DAY+15):	audio.PlayOneShot(sndVoiceTutorialGreenMouse);	break;
-		case (FX_CODE_SWITCH_DAY+16):	audio.PlayOneShot(sndVoiceTutorialJackal1);		break;
-		case (FX_CODE_SWITCH_DAY+17):	audio.PlayOneShot(sndVoiceTutorialJackal2);		break;
-		case (FX_CODE_SWITCH_DAY+18):	audio.PlayOneShot(sndVoiceTutorialPinkMouse);	break;
-		case (FX_CODE_SWITCH_DAY+19):	audio.PlayOneShot(sndVoiceTutorialSleep1);		break;
-		case (FX_CODE_SWITCH_DAY+20):	audio.PlayOneShot(sndVoiceTutorialSleep2);		break;
-		case (FX_CODE_SWITCH_DAY+21):	audio.PlayOneShot(sndVoiceTutorialVines1);		break;
-		case (FX_CODE_SWITCH_DAY+22):	audio.PlayOneShot(sndVoiceTutorialVines2);		break;	
+		case (Player.VOICE_THATS_SO_NASTY):			audio.PlayOneShot(sndVoice01);					break;
+		case (Player.VOICE_THATS_DISGUSTING):		audio.PlayOneShot(sndVoice02);					break;
+		case (Player.VOICE_LOOK_THAT_HUNGRY):		audio.PlayOneShot(sndVoice03);					break;
+		case (Player.VOICE_WATCH_OUT):				audio.PlayOneShot(sndVoice04);					break;
+		case (Player.VOICE_LOOK_AT_HIM_GO):			audio.PlayOneShot(sndVoice05);					break;
+		case (Player.VOICE_OH_MY_GOSH):				audio.PlayOneShot(sndVoice06);					break;
+		case (Player.VOICE_STRIKE_ROCK):			audio.PlayOneShot(sndVoice07);					break;
+		case (Player.VOICE_EWWW_DISGUSTING):		audio.PlayOneShot(sndVoice08);					break;
+		case (Player.VOICE_HES_GETTING_STUNK):		audio.PlayOneShot(sndVoice09);					break;
+		case (Player.VOICE_EWWWWW):					audio.PlayOneShot(sndVoice10);					break;
+		case (Player.VOICE_THANKS_FOR_THE_TREAT):	audio.PlayOneShot(sndVoice11);					break;
+		case (Player.VOICE_TAKE_THAT_SCRAPS):		audio.PlayOneShot(sndVoice12);					break;
+		case (Player.VOICE_THANKS_SEE_YOU_LATER):	audio.PlayOneShot(sndVoice13);					break;
+		case (Player.VOICE_BACK_HERE):				audio.PlayOneShot(sndVoice14);					break;
+		case (Player.VOICE_WHAT_SMACK_THE_S):		audio.PlayOneShot(sndVoice15);					break;
+		case (Player.VOICE_LOOK_THAT_SLEEPY_F):		audio.PlayOneShot(sndVoice16);					break;
+		case (Player.VOICE_GOODNIGHT):				audio.PlayOneShot(sndVoice17);					break;
+		case (Player.VOICE_BITTEN_BY_SNAKE):		audio.PlayOneShot(sndVoice18);					break;
+		case (Player.VOICE_HE_DOESNT_GIVE_S):		audio.PlayOneShot(sndVoice19);					break;
+		case (Player.VOICE_HE_IS_HUNGRY):			audio.PlayOneShot(sndVoice20);					break;
+		case (Player.VOICE_WHAT_A_CRAZY_F):			audio.PlayOneShot(sndVoice21);					break;
+		case (Player.VOICE_HOW_GROSS):				audio.PlayOneShot(sndVoice22);					break;
+		case (Player.VOICE_LOOK_DIGGING):			audio.PlayOneShot(sndVoice23);					break;
+		case (Player.VOICE_LOOK_DIGGING_2):			audio.PlayOneShot(sndVoice24);					break;
+		case (Player.VOICE_CANT_STOP_STUPID):		audio.PlayOneShot(sndVoice25);					break;
+		case (Player.VOICE_BUSTS_THOSE_ROCKS):		audio.PlayOneShot(sndVoice26);					break;
+		case (Player.VOICE_THANKS_FOR_THE_TREAT_2):	audio.PlayOneShot(sndVoice27);					break;
+		case (Player.VOICE_EAT_EAT_EAT):
+		case (Player.VOICE_EAT_EAT_EAT_MICETIME):	audio.PlayOneShot(sndVoice28);					break;
+		case (Player.VOICE_GET_UP):					audio.PlayOneShot(sndVoice29);					break;
+		case (Player.VOICE_ATTACK_TREE):			audio.PlayOneShot(sndVoice30);					break;
+		case (Player.VOICE_ATTACK_BEE):				audio.PlayOneShot(sndVoice31);					break;
+		case (Player.VOICE_TRAPPED_THORNE_A):		audio.PlayOneShot(sndVoice32);					break;
+		case (Player.VOICE_TRAPPED_THORNE_B):		audio.PlayOneShot(sndVoice33);					break;
+		case (Player.VOICE_WATCH_ROCKS_6):			audio.PlayOneShot(sndVoice34);					break;
+		case (Player.VOICE_WATCH_ROCKS_7):			audio.PlayOneShot(sndVoice35);					break;
+		case (Player.VOICE_BEAUTY_ENVIRONMENT):		audio.PlayOneShot(sndVoice25Runs);				break;
+		case (Player.VOICE_LOOK_SWAGGER):			audio.PlayOneShot(sndVoice26Runs);				break;
+		case (Player.VOICE_CRAZY_HE_IS):			audio.PlayOneShot(sndVoice27Runs);				break;
+		case (Player.VOICE_WE_IN_DESERT):			audio.PlayOneShot(sndVoice32IniAnimation1);		break;
+		case (Player.VOICE_LOOK_BADGER):			audio.PlayOneShot(sndVoice33IniAnimation6);		break;
+		case (Player.VOICE_CAPTIONS_OFF):			audio.PlayOneShot(sndVoiceCaptionsOff);			break;
+		case (Player.VOICE_TUTORIAL_DYING_1):		audio.PlayOneShot(sndVoiceTutorialDying1);		break;
+		case (Player.VOICE_TUTORIAL_DYING_2):		audio.PlayOneShot(sndVoiceTutorialDying2);		break;
+		case (Player.VOICE_TUTORIAL_EAGLE_1):		audio.PlayOneShot(sndVoiceTutorialEagle1);		break;
+		case (Player.VOICE_TUTORIAL_EAGLE_2):		audio.PlayOneShot(sndVoiceTutorialEagle2);		break;
+		case (Player.VOICE_TUTORIAL_GREEN_MOUSE):	audio.PlayOneShot(sndVoiceTutorialGreenMouse);	break;
+		case (Player.VOICE_TUTORIAL_JACKAL_1):		audio.PlayOneShot(sndVoiceTutorialJackal1);		break;
+		case (Player.VOICE_TUTORIAL_JACKAL_2):		audio.PlayOneShot(sndVoiceTutorialJackal2);		break;
+		case (Player.VOICE_TUTORIAL_PINK_MOUSE):	audio.PlayOneShot(sndVoiceTutorialPinkMouse);	break;
+		case (Player.VOICE_TUTORIAL_SLEEP_1):		audio.PlayOneShot(sndVoiceTutorialSleep1);		break;
+		case (Player.VOICE_TUTORIAL_SLEEP_2):		audio.PlayOneShot(sndVoiceTutorialSleep2);		break;
+		case (Player.VOICE_TUTORIAL_VINES_1):		audio.PlayOneShot(sndVoiceTutorialVines1);		break;
+		case (Player.VOICE_TUTORIAL_VINES_2):		audio.PlayOneShot(sndVoiceTutorialVines2);		break;	
 		}
 		
 		return true;
@@ -1064,11 +1064,11 @@ public class GUIGame : MonoBehaviour
 				{
 					if(Common.GetRandom(0, 2) == 1)
 					{
-						Game.instance.player.SelectVoice(FX_CODE_EAGLE_DISSAPEARS);
+						Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_DYING_1);
 					}
 					else
 					{
-						Game.instance.player.SelectVoice(FX_CODE_EAGLE_GRAB);
+						Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_DYING_2);
 					}
 					instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 					Game.firstHungry = false;

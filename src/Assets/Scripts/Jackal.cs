@@ -150,9 +150,9 @@ public class Jackal : Actor
 				m_clip.animation.Play(ANIM_STAND);
 				if (Game.firstJackal){
 					if(Obnotia.Utils.Common.GetRandom(0,2) == 1)
-						Game.instance.player.SelectVoice(47);
+						Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_JACKAL_1);
 					else
-						Game.instance.player.SelectVoice(48);
+						Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_JACKAL_2);
 						
 					GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 					Game.firstJackal = false;
@@ -205,7 +205,7 @@ public class Jackal : Actor
 				}
 
 				// voces aleatorias al huir con un raton:
-				int[] ids = {10, 11, 12, 13};
+				int[] ids = {Player.VOICE_THANKS_FOR_THE_TREAT, Player.VOICE_TAKE_THAT_SCRAPS, Player.VOICE_THANKS_SEE_YOU_LATER, Player.VOICE_BACK_HERE};
   				int t = Game.instance.player.SelectVoiceFromOption(ids, current_steal_voice);
 				Game.instance.player.SelectVoice(t);
 				bool stole_voice = GUIGame.instance.ShowMessage (Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, false);
@@ -219,7 +219,7 @@ public class Jackal : Actor
 				m_clip.animation.Play(ANIM_ESCAPE_ALONE);
 				// ocasionalmente te insulta
 				if (m_grabedItem && Obnotia.Utils.Common.GetRandom(0,2) == 0){
-					Game.instance.player.SelectVoice(14);
+					Game.instance.player.SelectVoice(Player.VOICE_WHAT_SMACK_THE_S);
 					GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, false);
 				}
 				

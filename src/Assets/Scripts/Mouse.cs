@@ -49,7 +49,7 @@ public class Mouse : Actor
 			type = TYPE_LIFE;
 			// voz al aparecer un raton verde
 			if (Game.firstGreenMouse){
-				Game.instance.player.SelectVoice(46);
+				Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_GREEN_MOUSE);
 				GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 				Game.firstGreenMouse = false;
 			}
@@ -59,7 +59,7 @@ public class Mouse : Actor
 			type = TYPE_TIME;
 			// voz al aparecer un raton rosa
 			if (Game.firstPinkMouse){
-				Game.instance.player.SelectVoice(49);
+				Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_PINK_MOUSE);
 				GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 				Game.firstPinkMouse = false;
 			}

@@ -92,7 +92,7 @@ public class Player : Actor {
 		public const int VOICE_LOOK_DIGGING_2 = 23;
 		public const int VOICE_CANT_STOP_STUPID = 24;
 		public const int VOICE_BUSTS_THOSE_ROCKS = 25;
-		public const int VOICE_VOICE_THANKS_FOR_THE_TREAT_2 = 26;
+		public const int VOICE_THANKS_FOR_THE_TREAT_2 = 26;
 		public const int VOICE_EAT_EAT_EAT = 27;
 		public const int VOICE_GET_UP = 28;
 		public const int VOICE_ATTACK_TREE = 29;

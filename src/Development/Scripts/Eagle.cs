@@ -150,8 +150,8 @@ public class Eagle:Actor{
 				m_clip.animation.Play(ANIM_STAND);
 				if(Game.firstEagle){
 					//Choose first or second voice
-					if(Common.GetRandom(0,2)==1)Game.instance.player.SelectVoice(44);//eagle first voice
-					else Game.instance.player.SelectVoice(45);//eagle second voice
+					if(Common.GetRandom(0,2)==1)Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_EAGLE_1);//eagle first voice
+					else Game.instance.player.SelectVoice(Player.VOICE_TUTORIAL_EAGLE_2);//eagle second voice
 					GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 					Game.firstEagle=false;
 				}
@@ -211,7 +211,7 @@ public class Eagle:Actor{
 				}
 				
 				//steal voice. Play or not
-				int[] optionsVoices={10,11,12,13,26};
+				int[] optionsVoices={Player.VOICE_THANKS_FOR_THE_TREAT, Player.VOICE_TAKE_THAT_SCRAPS, Player.VOICE_THANKS_SEE_YOU_LATER, Player.VOICE_BACK_HERE, Player.VOICE_THANKS_FOR_THE_TREAT_2};
 				int newVoice=Game.instance.player.SelectVoiceFromOption(optionsVoices,current_steal_voice);
 				Game.instance.player.SelectVoice(newVoice);//eagle steal
 				bool played=GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, false);
@@ -226,7 +226,7 @@ public class Eagle:Actor{
 				m_move.GotoPosition(1000, m_y, m_speedToEscape);
 				m_clip.animation.Play(ANIM_ESCAPE_ALONE);
 				if(m_grabedItem && Common.GetRandom(0, 2) == 0){
-					Game.instance.player.SelectVoice(14);//eagle shame
+					Game.instance.player.SelectVoice(Player.VOICE_WHAT_SMACK_THE_S);//eagle shame
 					GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, false);
 				}
 				break;

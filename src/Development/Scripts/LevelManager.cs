@@ -204,7 +204,7 @@ namespace EGenerator{
 			if(mCurrentDay.GetSection()==4){
 				mFxMiceTime=Game.instance.fxManager().AddEffect(0, 0, "micetime_appear", mMeshFxMiceTime, false, 1.0f);
 				mFxMiceTime.OnEndAnimation+= new System.EventHandler(this.OnEndMiceTime);
-				Game.instance.player.SelectVoice(40);//play mice time voice
+				Game.instance.player.SelectVoice(Player.VOICE_EAT_EAT_EAT_MICETIME);//play mice time voice
 				GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, true, false);
 				mTimeSection=0;
 				isOnMiceTime=true;
@@ -291,7 +291,7 @@ namespace EGenerator{
 					mIsWaitingDayMessageBadger=false;
 					isOnMiceTime=false;
 					if(mNumDay!=1){
-						int[] optionsVoices={35,36,37,38,39};
+						int[] optionsVoices={Player.VOICE_BEAUTY_ENVIRONMENT, Player.VOICE_LOOK_SWAGGER, Player.VOICE_CRAZY_HE_IS, Player.VOICE_WE_IN_DESERT, Player.VOICE_LOOK_BADGER};
 						current_voice_change_day=Game.instance.player.SelectVoiceFromOption(optionsVoices,current_voice_change_day);
 						Game.instance.player.SelectVoice(current_voice_change_day);//day change
 						GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, true, false);
@@ -307,7 +307,7 @@ namespace EGenerator{
 					mTimeEndTransitionDelay=0;
 					isTransitioning=false;
 					if(mNumDay==Game.instance.world.getDayCaptionTutorial()){
-						Game.instance.player.SelectVoice(41);//tutorial
+						Game.instance.player.SelectVoice(Player.VOICE_CAPTIONS_OFF);//tutorial
 						GUIGame.instance.ShowMessage(Game.instance.player.selectedVoiceText, Game.instance.player.selectedVoiceIndex, Game.instance.player.selectedVoiceTime, false, true);
 					}
 				}
