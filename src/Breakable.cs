@@ -533,9 +533,9 @@ public class Breakable : Actor
 								GUIGame.instance.playFx(GUIGame.FX_CODE_MOUSE_APPEARS);
 							}
 						}
-						else if(idElemento == 101 || idElemento == 102)
+						else if(idElemento == Factory.ID_COBRA || idElemento == Factory.ID_SNAKE)
 						{
-							Cobra cobra = (Cobra)Game.instance.factory.Create(102, (int)m_x, (int)m_y);
+							Cobra cobra = (Cobra)Game.instance.factory.Create(Factory.ID_SNAKE, (int)m_x, (int)m_y);
 							cobra.timerInvulnerable = 500;
 						}
 						else

@@ -113,7 +113,7 @@ public class Cobra : Actor
 		m_collMaxY = COLL_UP;
 		m_collMinY = COLL_DOWN;
 		
-		if(_clip=="enemies/pf_hb_enemy_cobra_stand")
+		if(_clip==CLIP)
 		{
 			
 			m_animIdle				= 	ANIM_IDLE;
@@ -128,7 +128,7 @@ public class Cobra : Actor
 			
 			m_type					= TYPE_COBRA;
 		}
-		else if (_clip=="enemies/pf_hb_enemy_snake_stand")
+		else if (_clip==CLIP_SNAKE)
 		{
 			m_animIdle			= 	ANIM_SNAKE_IDLE;
 			m_animHit			= 	ANIM_SNAKE_HIT;      
@@ -141,7 +141,7 @@ public class Cobra : Actor
 
 			m_type				= TYPE_SNAKE;
 		}
-		else if(_clip == "enemies/pf_hb_enemy_cobraboss_stand")
+		else if(_clip == CLIP_SNAKE_BOSS)
 		{
 			
 			m_collMinX = (int)(COLL_LEFT * 1.8f); 

@@ -80,15 +80,15 @@ public class Factory: MonoBehaviour {
 			 
 		} else if (id == ID_COBRA) {
 			
-			entity = new Cobra( "enemies/pf_hb_enemy_cobra_stand", view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
+			entity = new Cobra( Cobra.CLIP, view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 		} else if (id == ID_SNAKE) {
 			
-			entity = new Cobra( "enemies/pf_hb_enemy_snake_stand", view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
+			entity = new Cobra( Cobra.CLIP_SNAKE, view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 		} else if (id == ID_SNAKE_BOSS_1 || id == ID_SNAKE_BOSS_2 || id == ID_SNAKE_BOSS_3) {
 			
-			entity = new Cobra( "enemies/pf_hb_enemy_cobraboss_stand", view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
+			entity = new Cobra( Cobra.CLIP_SNAKE_BOSS, view, this, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 		} else if (id == ID_SCORPION_1 || id == ID_SCORPION_2 || id == ID_SCORPION_3 || id == ID_SCORPION_4 ||
 				   id == ID_SCORPION_5 || id == ID_SCORPION_6 || id == ID_SCORPION_7 || id == ID_SCORPION_8) {
@@ -117,14 +117,14 @@ public class Factory: MonoBehaviour {
 			
 		} else if (id == ID_ANTHILL) {
 			
-			entity = new Breakable( Breakable.meshAnthill, "pf_hb_lvl01_daylight_anthill", view, position, EGenerator.EntitiesObjects.GetParams( id ) );
+			entity = new Breakable( Breakable.meshAnthill, Breakable.TYPE_ANTHILL, view, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 			position.y -= 5;
-			Game.instance.addEntity( new Breakable( Breakable.meshHole, "pf_hb_lvl01_daylight_hole", view, position, null ) );
+			Game.instance.addEntity( new Breakable( Breakable.meshHole, Breakable.TYPE_HOLE, view, position, null ) );
 			
 		} else if (id == ID_BEEHOUSE) {
 			
-			entity = new Breakable( Breakable.meshBeehouse, "pf_hb_lvl01_daylight_beehouse", view, position, EGenerator.EntitiesObjects.GetParams( id ) );
+			entity = new Breakable( Breakable.meshBeehouse, Breakable.TYPE_BEEHOUSE, view, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 			Bees bees = new Bees( Bees.mesh, view, position );
 			Breakable b = (Breakable)entity;
@@ -133,7 +133,7 @@ public class Factory: MonoBehaviour {
 			
 		} else if (id == ID_ROCK_A) {
 			
-			entity = new Breakable( Breakable.meshRockA, "pf_hb_lvl01_daylight_rock", view, position, null );
+			entity = new Breakable( Breakable.meshRockA, Breakable.TYPE_ROCK_A, view, position, null );
 		
 		} else if (id == ID_THORN_A) {
 		

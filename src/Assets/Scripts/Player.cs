@@ -411,13 +411,13 @@ public class Player : Actor {
 						case ST_BITTING : 
 							if (nearActor != null)
 							{
-								if (((Breakable)(nearActor)).type() == "pf_hb_lvl01_daylight_anthill")
+								if (((Breakable)(nearActor)).type() == Breakable.TYPE_ANTHILL)
 								{
 									ChangeMesh (m_meshScratch);
 									m_clip.animation.Play(ANIM_SCRATCH);
 									m_attack_anim = ANIM_SCRATCH;
 								}
-								else if (((Breakable)(nearActor)).type() == "pf_hb_lvl01_daylight_beehouse")
+								else if (((Breakable)(nearActor)).type() == Breakable.TYPE_BEEHOUSE)
 								{
 									ChangeMesh (m_meshTree);
 									m_clip.animation.Play(ANIM_ATTACK_TREE);

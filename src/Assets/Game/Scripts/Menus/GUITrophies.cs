@@ -208,14 +208,14 @@ public class GUITrophies : FadeScreen
 		{
 			
 			mAchivSpritesBack[i+1] = uiManager.AddSpriteRelativeTopLeftFixed("hb_screen_trophybaseon.png",
-			                                                                0.23f + mIpadOffsetX + DELTA_Y * i  - offset.y / Screen.height * UIRelative.resizeFactor,
-			                                                                0.15f + offset.x / Screen.height, 1 );
+			                                                                OFFSET_Y_BASE + mIpadOffsetX + DELTA_Y * i  - offset.y / Screen.height * UIRelative.resizeFactor,
+			                                                                OFFSET_X_BASE + offset.x / Screen.height, 1 );
 			
 			mAchivSprites[i+1] = uiManager.AddSpriteRelativeTopLeftFixed(mAchivTexturesNames[i+1],
-			                                                             0.23f + mIpadOffsetX + DELTA_Y * i - offset.y / Screen.height * UIRelative.resizeFactor,
-			                                                             0.17f + offset.x / Screen.height, 0 );
+			                                                             OFFSET_Y_ICON + mIpadOffsetX + DELTA_Y * i - offset.y / Screen.height * UIRelative.resizeFactor,
+			                                                             OFFSET_X_ICON + offset.x / Screen.height, 0 );
 			
-			if( i + 1 <= 3)
+			if( i + 1 <= ROWS)
 			{
 				mIconPosition[i] = mAchivSprites[i+1].position;
 				mBasePosition[i] = mAchivSpritesBack[i+1].position;
@@ -294,7 +294,7 @@ public class GUITrophies : FadeScreen
 			mGoDown.hidden = false;
 			};
 		
-		mFirstAchievInList -= 3;
+		mFirstAchievInList -= ROWS;
 		
 		if( mFirstAchievInList <= 1)
 		{
@@ -324,7 +324,7 @@ public class GUITrophies : FadeScreen
 			mGoUp.hidden = false;
 			};
 		
-		mFirstAchievInList += 3;
+		mFirstAchievInList += ROWS;
 		
 		if( mFirstAchievInList >= NUM_SHOW_ACHIEVEMENT - 2 )
 		{

@@ -92,8 +92,8 @@ public class GUIUnlockables : FadeScreen
 
 		m_description = uiTextArial.AddTextInstance( "Unlockable text description", textX, textY, 1.2f * UIRelative.resizeFactor, 0, Color.yellow);
 		
-		Stats.gotAchievement = new bool[70];
-		for( int i = 1; i <= 69; i ++ )
+		Stats.gotAchievement = new bool[Storage.NUM_ACHIEVEMENT + 1];
+		for( int i = 1; i <= Storage.NUM_ACHIEVEMENT; i ++ )
 		{
 			Stats.gotAchievement[i] = ( Storage.loadInt( "achv_" + i, 0) == 1 );	
 		}

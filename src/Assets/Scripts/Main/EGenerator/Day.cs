@@ -86,7 +86,7 @@ namespace EGenerator {
 						
 						m_objectList.Add(newObjectData);
 						
-						if(m_currentSectionIndex==4 && newObjectData.id == 301)
+						if(m_currentSectionIndex==4 && newObjectData.id == Factory.ID_ANTHILL)
 						{
 							Stats.miceDaySection4Total++;
 						}

@@ -147,8 +147,8 @@ public class Stats
 	    }
 
         // load achievements states
-	    gotAchievement = new bool[70];
-        for (int i = 1; i <= 69; ++i)
+	    gotAchievement = new bool[Storage.NUM_ACHIEVEMENT + 1];
+        for (int i = 1; i <= Storage.NUM_ACHIEVEMENT; ++i)
         {
             gotAchievement[i] = Storage.loadInt("achv_" + i, 0) == 1;
         }
@@ -1248,7 +1248,7 @@ public class Stats
         bool wordTmp;
 
         // BadWords
-        string[] shortString = new string[69];
+        string[] shortString = new string[Storage.NUM_ACHIEVEMENT];
         for (int i = 0; i < shortString.Length; i++)
         {
             string index = (string.Empty + (i + 1));
