@@ -435,7 +435,7 @@ public class Game {
   public void deleteActors() {
     for (int i = m_entities.Count - 1; i >= 0; --i) {
       Entity entity = (Entity)m_entities[i];
-      if (entity.ToString() == "Finger"){
+      if (entity is Finger){
         continue;
       }
       m_entities.RemoveAt(i);

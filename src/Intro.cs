@@ -96,7 +96,7 @@ public class Intro {
       if(tempo >= 750 * speedFactor) {
         tempo = 0;
         if(fx == null) {
-          var smokepos = new Vector3(animal.GetClip().transform.position.x,animal.GetClip().transform.position.y,animal.GetClip().transform.position.z);
+          Vector3 smokepos = animal.GetClip().transform.position;
           fx = new Entity((GameObject)Object.Instantiate(Breakable.meshFxHbSmoke, smokepos, Quaternion.identity), m_view,  smokepos);
         }
         else {

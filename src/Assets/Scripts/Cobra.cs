@@ -194,8 +194,8 @@ public class Cobra : Actor
 		COLL_UP     = settings.getDataInt("cobra", "collUp");
 		COLL_DOWN   = settings.getDataInt("cobra", "collDown");
 		
-		WARNING_DISTANCE_X = (float)settings.getDataFloat("cobra", "warningDistanceX");
-		WARNING_DISTANCE_Y = (float)settings.getDataFloat("cobra", "warningDistanceY");
+		WARNING_DISTANCE_X = settings.getDataFloat("cobra", "warningDistanceX");
+		WARNING_DISTANCE_Y = settings.getDataFloat("cobra", "warningDistanceY");
 	}
 	
 	
@@ -260,12 +260,12 @@ public class Cobra : Actor
 	public void addExtraEffect(float percentX, float percentY)
 	{
 		int signX = (Common.GetRandom(0,2)==0?1:-1);
-		float randomPercentY = (float)Common.GetRandom(0,3)*0.01f;
+		float randomPercentY = Common.GetRandom(0,3)*0.01f;
 		
 		int signY = (Common.GetRandom(0,2)==0?1:-1);
-		float randomPercentX = (float)Common.GetRandom(0,3)*0.1f;
+		float randomPercentX = Common.GetRandom(0,3)*0.1f;
 		
-		Game.instance.fxManager().AddEffect(Screen.width * (percentX + (((float)signY)*randomPercentX)), Screen.height * (percentY + (((float)signX)*randomPercentY)), "hb_fx_smoke", Breakable.meshFxHbSmoke, true, 1.0f);
+		Game.instance.fxManager().AddEffect(Screen.width * (percentX + (signY*randomPercentX)), Screen.height * (percentY + (signX*randomPercentY)), "hb_fx_smoke", Breakable.meshFxHbSmoke, true, 1.0f);
 		
 	}
 	
@@ -343,8 +343,7 @@ public class Cobra : Actor
 			{	
 				if(m_type == TYPE_SNAKE_BOSS)
 				{
-					int randomx_ = Common.GetRandom(0,2);
-					if(randomx_==0)
+					if(Common.GetRandom(0,2)==0)
 					{
 						GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_1);
 					}

@@ -127,8 +127,7 @@ public class Factory: MonoBehaviour {
 			entity = new Breakable( Breakable.meshBeehouse, Breakable.TYPE_BEEHOUSE, view, position, EGenerator.EntitiesObjects.GetParams( id ) );
 			
 			Bees bees = new Bees( Bees.mesh, view, position );
-			Breakable b = (Breakable)entity;
-			b.setBees( bees );
+			((Breakable)entity).setBees( bees );
 			Game.instance.addEntity( bees );
 			
 		} else if (id == ID_ROCK_A) {

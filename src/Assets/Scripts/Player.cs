@@ -411,13 +411,13 @@ public class Player : Actor {
 						case ST_BITTING : 
 							if (nearActor != null)
 							{
-								if (((Breakable)(nearActor)).type() == Breakable.TYPE_ANTHILL)
+								if (((Breakable)nearActor).type() == Breakable.TYPE_ANTHILL)
 								{
 									ChangeMesh (m_meshScratch);
 									m_clip.animation.Play(ANIM_SCRATCH);
 									m_attack_anim = ANIM_SCRATCH;
 								}
-								else if (((Breakable)(nearActor)).type() == Breakable.TYPE_BEEHOUSE)
+								else if (((Breakable)nearActor).type() == Breakable.TYPE_BEEHOUSE)
 								{
 									ChangeMesh (m_meshTree);
 									m_clip.animation.Play(ANIM_ATTACK_TREE);
@@ -658,7 +658,7 @@ public class Player : Actor {
 						}
 						if (m_hungryTime > 0)
 						{
-								GUIGame.instance.SetHungryValue( m_hungryTime / ((float)HUNGRY_TIME) );
+								GUIGame.instance.SetHungryValue( m_hungryTime / HUNGRY_TIME );
 						}
 						else
 						{

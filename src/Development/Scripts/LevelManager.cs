@@ -100,14 +100,14 @@ namespace EGenerator{
 			mCurrentDay.Start();
 			
 			
-			float factor=1f+((float)((day-1)*Game.instance.world.getFactorIncrement()));
+			float factor=1f+(day-1)*Game.instance.world.getFactorIncrement();
 			if(factor>Game.instance.world.getMaximumSpeedFactor()){
 				factor=Game.instance.world.getMaximumSpeedFactor();
 			}
 			Game.instance.world.UpdateSpeedWorldByFactor(factor);
 			Game.instance.world.UpdateSpeedObjectsBaseByFactor(factor);
 			
-			float factorPlayer=1f+((float)((day-1)*Game.instance.world.getFactorIncrementPlayer()));
+			float factorPlayer=1f+(day-1)*Game.instance.world.getFactorIncrementPlayer();
 			Game.instance.player.setPlayerFactorSpeed(factorPlayer);
 			Game.instance.player.forceGoToStateWalking();
 						

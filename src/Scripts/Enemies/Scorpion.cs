@@ -45,10 +45,10 @@ public class Scorpion : Actor
 		factory.GetClip(CLIP, position),
 		view, position)
 	{
-		m_collMinX = ((int)(COLL_LEFT));
-		m_collMaxX = ((int)(COLL_RIGHT));
-		m_collMaxY = ((int)(COLL_UP));
-		m_collMinY = ((int)(COLL_DOWN));
+		m_collMinX = (int)COLL_LEFT;
+		m_collMaxX = (int)COLL_RIGHT;
+		m_collMaxY = (int)COLL_UP;
+		m_collMinY = (int)COLL_DOWN;
 		m_warningDistanceX = WARNING_DISTANCE_X;
 		m_warningDistanceY = WARNING_DISTANCE_Y;
 		m_bonusTime = parameters.BonusTime;
@@ -305,10 +305,10 @@ public class ScorpionBoss : Scorpion
 	public ScorpionBoss(View view, Factory factory, Vector3 position, EGenerator.ParamsObject parameters) : base(
 		view, factory, position, parameters)
 	{
-		m_collMinX = ((int)(COLL_LEFT * 2.0f));
-		m_collMaxX = ((int)(COLL_RIGHT * 1.5f));
-		m_collMaxY = ((int)(COLL_UP * 1.5f));
-		m_collMinY = ((int)(COLL_DOWN * 1.5f));
+		m_collMinX = (int)(COLL_LEFT * 2.0f);
+		m_collMaxX = (int)(COLL_RIGHT * 1.5f);
+		m_collMaxY = (int)(COLL_UP * 1.5f);
+		m_collMinY = (int)(COLL_DOWN * 1.5f);
 		m_warningDistanceX = WARNING_DISTANCE_X * 1.5f;
 		m_warningDistanceY = WARNING_DISTANCE_Y * 1.5f;				
 		
@@ -331,8 +331,7 @@ public class ScorpionBoss : Scorpion
 	
 	public override void dieEffect()
 	{
-		int rand = Obnotia.Utils.Common.GetRandom(0,2);
-		if (rand == 0) {
+		if (Obnotia.Utils.Common.GetRandom(0,2) == 0) {
 			GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_1);
 		} else {
 			GUIGame.instance.playFx(GUIGame.FX_CODE_AFTERBOSS_3);

@@ -216,8 +216,8 @@ public class GUIMenu : MonoBehaviour
 		
 		UIText textArial = new UIText(uiManager, "gui/arial", "arial_0.png");
 		mConfirmationText = new UITextInstance();
-		float x = UIRelative.xPercentFrom(UIxAnchor.Left,0.33f) + (float)UIRelative.GetScreenOffsets().x;		
-		float y = UIRelative.yPercentFixedFrom(UIyAnchor.Top,0.33f+0.15f) * UIRelative.resizeFactor - (float)UIRelative.GetScreenOffsets().y;	
+		float x = UIRelative.xPercentFrom(UIxAnchor.Left,0.33f) + UIRelative.GetScreenOffsets().x;		
+		float y = UIRelative.yPercentFixedFrom(UIyAnchor.Top,0.33f+0.15f) * UIRelative.resizeFactor - UIRelative.GetScreenOffsets().y;	
 		mConfirmationText = textArial.AddTextInstance( string.Empty, x, y, 1.2f*UIRelative.resizeFactor);
 		
 		

@@ -44,7 +44,7 @@ namespace Obnotia.Data
 
 
 	                m_data.Add(m_tag, h);
-	                string s = string.Copy(m_tag);
+	                string s = m_tag;
 
 	                while (Read(s))
 	                {

@@ -73,7 +73,7 @@ public class GUIMoregames : FadeScreen
 		anim.autoreverse = true;
 		anim.onComplete = delegate 
 		{
-			Application.OpenURL(m_urls[sender.buttonIndex]);;
+			Application.OpenURL(m_urls[sender.buttonIndex]);
 		};
 
 	}
