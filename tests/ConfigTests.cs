@@ -20,7 +20,7 @@ public class ConfigTests
 	{
 		XmlData settings = Load();
 		Game.uncensored = uncensored;
-		Stats.initilize(settings);
+		Stats.initialize(settings);
 		Player.Load(settings);
 		World.Load(settings);
 		Cobra.Load(settings);

@@ -490,9 +490,9 @@ public class GUIGame : MonoBehaviour
 		
 			m_pausePanel = new UIAbsoluteLayout();
 			
-			Sprite pause_sp0 = uiHud.AddSpriteRelativeTopLeft("hb_screen_bgalpha.png", -0.2f, -0.2f);
-			pause_sp0.SetSize(1.4f * Screen.width, 1.4f * Screen.height);
-			m_pausePanel.AddChild(pause_sp0);
+			Sprite pauseBackground = uiHud.AddSpriteRelativeTopLeft("hb_screen_bgalpha.png", -0.2f, -0.2f);
+			pauseBackground.SetSize(1.4f * Screen.width, 1.4f * Screen.height);
+			m_pausePanel.AddChild(pauseBackground);
 			
 			m_pausePanel.AddChild(uiHud.AddSpriteRelativeTopLeftFixed("hb_panel01.png", 0.3f, 0.18f));
 			
@@ -545,13 +545,13 @@ public class GUIGame : MonoBehaviour
 
 			m_helpPanel = new UIAbsoluteLayout();
 			
-			Sprite help_sp0 = uiHud.AddSpriteRelativeTopLeft("hb_screen_bgalpha.png", -0.2f, -0.2f);
-			help_sp0.SetSize(1.4f * Screen.width, 1.4f * Screen.height);
-			m_helpPanel.AddChild(help_sp0);
+			Sprite helpBackground = uiHud.AddSpriteRelativeTopLeft("hb_screen_bgalpha.png", -0.2f, -0.2f);
+			helpBackground.SetSize(1.4f * Screen.width, 1.4f * Screen.height);
+			m_helpPanel.AddChild(helpBackground);
 			
 			m_helpPanel.AddChild(uiHud.AddSpriteRelativeTopLeftFixed("hb_popup_help.png", 0.1f, 0.015f));
 			
-			Sprite help_sp1 = uiHud.AddSpriteRelativeTopLeftFixed("hb_popup_help01.png", 0.22f, 0.08f);
+			Sprite helpFrame = uiHud.AddSpriteRelativeTopLeftFixed("hb_popup_help01.png", 0.22f, 0.08f);
 			string[] frameNames = new string[]
 			{
 				"hb_popup_help01.png",
@@ -559,8 +559,8 @@ public class GUIGame : MonoBehaviour
 				"hb_popup_help03.png",
 				"hb_popup_help04.png"
 			};
-			m_helpFrames = help_sp1.AddSpriteAnimation("frames", frameNames);
-			m_helpPanel.AddChild(help_sp1);
+			m_helpFrames = helpFrame.AddSpriteAnimation("frames", frameNames);
+			m_helpPanel.AddChild(helpFrame);
 			m_helpFrameIndex = 0;
 			
 			m_helpUp = UIButton.CreateRelative(uiHud, "hb_trophye_arrrowup_n.png", "hb_trophye_arrrowup_d.png");

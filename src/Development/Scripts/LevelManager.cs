@@ -217,7 +217,7 @@ namespace EGenerator{
 			mFxMiceTime=Game.instance.fxManager().AddEffect(FX_ANI_X, FX_ANI_Y, "micetime_stand", mMeshFxMiceTime, false, 1.0f);
 		}
 		
-		private void OnEndmFxMiceTimeBonus(System.Object sender, EventArgs e){
+		private void OnEndFxMiceTimeBonus(System.Object sender, EventArgs e){
 			mFxMiceTimeBonus=Game.instance.fxManager().AddEffect(FX_ANI_X, FX_ANI_Y, "mt_bonus_stand", mMeshFxMiceTimeBonus, false, 1.0f);
 		}
 		
@@ -229,7 +229,7 @@ namespace EGenerator{
 					isGetMiceTimeBonus=false;
 					mTimeDelayMessageMiceTimeBonus=0;
 					mFxMiceTimeBonus=Game.instance.fxManager().AddEffect(FX_X, FX_Y, "mt_bonus_appear", mMeshFxMiceTimeBonus, false, 1.0f);
-					mFxMiceTimeBonus.OnEndAnimation+= new System.EventHandler(this.OnEndmFxMiceTimeBonus);
+					mFxMiceTimeBonus.OnEndAnimation+= new System.EventHandler(this.OnEndFxMiceTimeBonus);
 				}
 			}
 			if(mFxMiceTimeBonus!=null){

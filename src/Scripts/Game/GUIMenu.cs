@@ -44,7 +44,7 @@ public class GUIMenu : MonoBehaviour
 	UIAbsoluteLayout m_useCheckPointDecisionPanel;
 	UITextInstance mConfirmationText;
 	Sprite m_fade;
-	float m_alphaPopupup = 0f;
+	float m_alphaPopup = 0f;
 	
 	bool m_isPlayingVoice = false;
 	
@@ -59,7 +59,7 @@ public class GUIMenu : MonoBehaviour
 		string xmlText = Encoding.UTF8.GetString(byteData);
 		gameData = new XmlData(xmlText);
 
-		Stats.initilize (gameData);
+		Stats.initialize (gameData);
 
 		Game.uncensored = bool.Parse(gameData.getDataString("config", "uncensored", true));
 
@@ -543,7 +543,7 @@ public class GUIMenu : MonoBehaviour
 	{
 
 		Storage.Clear();
-		Stats.initilize (gameData);
+		Stats.initialize (gameData);
 		
 		var anim = sender.scaleFromTo(0.1f, new Vector3(1f,1f,1f), new Vector3(1.2f, 1.2f, 1f), Obnotia.Math.Easing.Sinusoidal.easeOut);
 		anim.autoreverse = true;
@@ -749,11 +749,11 @@ public class GUIMenu : MonoBehaviour
 		{
 		case ST_FADE_IN:
 			
-			m_alphaPopupup += ALPHA_SPEED * Time.deltaTime;
+			m_alphaPopup += ALPHA_SPEED * Time.deltaTime;
 			
-			if(m_alphaPopupup >= 1f)
+			if(m_alphaPopup >= 1f)
 			{
-				m_alphaPopupup = 1f;
+				m_alphaPopup = 1f;
 				m_fade.color = new Color(1f,1f,1f,1f);
 				
 				m_state = m_nextState;
@@ -768,23 +768,23 @@ public class GUIMenu : MonoBehaviour
 					showCheckPointDecisionPopup();
 			}
 			else
-				m_fade.color = new Color(1f,1f,1f,m_alphaPopupup);
+				m_fade.color = new Color(1f,1f,1f,m_alphaPopup);
 			
 			
 			break;
 		case ST_FADE_OUT:
 			
-			m_alphaPopupup -= ALPHA_SPEED * Time.deltaTime;
+			m_alphaPopup -= ALPHA_SPEED * Time.deltaTime;
 			
-			if(m_alphaPopupup <= 0f)
+			if(m_alphaPopup <= 0f)
 			{
-				m_alphaPopupup = 0f;
+				m_alphaPopup = 0f;
 				m_fade.color = new Color(1f,1f,1f, 0f);
 				
 				m_state = ST_NONE;
 			}
 			else
-				m_fade.color = new Color(1f,1f,1f,m_alphaPopupup);
+				m_fade.color = new Color(1f,1f,1f,m_alphaPopup);
 			
 			break;
 		}

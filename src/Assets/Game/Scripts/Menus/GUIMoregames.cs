@@ -21,35 +21,35 @@ public class GUIMoregames : FadeScreen
 		UIButton btn1 = UIButton.CreateRelative(uiManager, 
 				"hb_moregames_boxheadlite_n.png", "hb_moregames_boxheadlite_d.png");
 		btn1.PositionFromTopLeftFixed(0.42f, 0.52f);
-		btn1.onTouchDown += OnTouchDownButton1;
+		btn1.onTouchDown += OnTouchDownGameButton;
 		btn1.buttonIndex = 4;
 		btn1.touchDownSound = sndClick;
 		root.AddChild(btn1);
 		UIButton btn2 = UIButton.CreateRelative(uiManager, 
 				"hb_moregames_boxhead_n.png", "hb_moregames_boxhead_d.png");
 		btn2.PositionFromTopLeftFixed(0.22f, 0.52f);
-		btn2.onTouchDown += OnTouchDownButton1;
+		btn2.onTouchDown += OnTouchDownGameButton;
 		btn2.buttonIndex = 3;
 		btn2.touchDownSound = sndClick;
 		root.AddChild(btn2);
 		UIButton btn3 = UIButton.CreateRelative(uiManager, 
 				"hb_moregames_junglyjump_n.png", "hb_moregames_junglyjump_d.png");
 		btn3.PositionFromTopLeftFixed(0.62f, 0.15f);
-		btn3.onTouchDown += OnTouchDownButton1;
+		btn3.onTouchDown += OnTouchDownGameButton;
 		btn3.buttonIndex = 2;
 		btn3.touchDownSound = sndClick;
 		root.AddChild(btn3);
 		UIButton btn4 = UIButton.CreateRelative(uiManager, 
 				"hb_moregames_junglyjumplite_n.png", "hb_moregames_junglyjumplite_d.png");
 		btn4.PositionFromTopLeftFixed(0.42f, 0.15f);
-		btn4.onTouchDown += OnTouchDownButton1;
+		btn4.onTouchDown += OnTouchDownGameButton;
 		btn4.buttonIndex = 1;
 		btn4.touchDownSound = sndClick;
 		root.AddChild(btn4);
 		UIButton btn5 = UIButton.CreateRelative(uiManager, 
 				"hb_moregames_fruitblast_n.png", "hb_moregames_fruitblast_d.png");
 		btn5.PositionFromTopLeftFixed(0.22f, 0.15f);
-		btn5.onTouchDown += OnTouchDownButton1;
+		btn5.onTouchDown += OnTouchDownGameButton;
 		btn5.buttonIndex = 0;
 		btn5.touchDownSound = sndClick;
 		root.AddChild(btn5);
@@ -67,7 +67,7 @@ public class GUIMoregames : FadeScreen
 
 	}
 
-	private void OnTouchDownButton1(UIButton sender)
+	private void OnTouchDownGameButton(UIButton sender)
 	{
 		UIAnimation anim = sender.scaleFromTo(0.1f, new Vector3(1, 1, 1), new Vector3(1.2f, 1.2f, 1), Sinusoidal.easeOut);
 		anim.autoreverse = true;

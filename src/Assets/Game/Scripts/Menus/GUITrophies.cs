@@ -202,17 +202,17 @@ public class GUITrophies : FadeScreen
 		mIconPosition = new Vector2[ROWS];
 		mBasePosition = new Vector2[ROWS];
 		
-		float mIpadOffsetX = Screen.height > 640 ? 0.02f : 0f;
+		float ipadOffsetX = Screen.height > 640 ? 0.02f : 0f;
 		
 		for(int i = 0; i < (mAchivSprites.Length -1); i++)
 		{
 			
 			mAchivSpritesBack[i+1] = uiManager.AddSpriteRelativeTopLeftFixed("hb_screen_trophybaseon.png",
-			                                                                OFFSET_Y_BASE + mIpadOffsetX + DELTA_Y * i  - offset.y / Screen.height * UIRelative.resizeFactor,
+			                                                                OFFSET_Y_BASE + ipadOffsetX + DELTA_Y * i  - offset.y / Screen.height * UIRelative.resizeFactor,
 			                                                                OFFSET_X_BASE + offset.x / Screen.height, 1 );
 			
 			mAchivSprites[i+1] = uiManager.AddSpriteRelativeTopLeftFixed(mAchivTexturesNames[i+1],
-			                                                             OFFSET_Y_ICON + mIpadOffsetX + DELTA_Y * i - offset.y / Screen.height * UIRelative.resizeFactor,
+			                                                             OFFSET_Y_ICON + ipadOffsetX + DELTA_Y * i - offset.y / Screen.height * UIRelative.resizeFactor,
 			                                                             OFFSET_X_ICON + offset.x / Screen.height, 0 );
 			
 			if( i + 1 <= ROWS)

@@ -15,14 +15,14 @@ public class GUIUnlockables : FadeScreen
 	void Start()
 	{
 		XmlData xmlData = GUIMenu.gameData;
-		bool censored = Game.uncensored;
+		bool uncensored = Game.uncensored;
 		
 		m_texts = new string[FRAMES];
 		for( int i = 0 ; i < m_texts.Length; i ++ )
 		{
 			string texts = string.Empty;
 			bool badWords = bool.Parse( xmlData.getDataString("unlockableTxt", "badwords"+i,true) );
-			if( censored || !badWords )
+			if( uncensored || !badWords )
 			{
 				texts = xmlData.getDataString("unlockableTxt", "txt"+i,true);
 			}

@@ -112,7 +112,7 @@ public class Stats
     private static bool m_initialized = false;
 
     // initialize
-    public static void initilize(Obnotia.Data.XmlData settings)
+    public static void initialize(Obnotia.Data.XmlData settings)
     {
         if (!m_initialized)
         {

@@ -16,13 +16,13 @@ namespace EGenerator{
 		}
 		
 		public void addObject(string data) {
-			ObjectData object2 = new ObjectData();
+			ObjectData objectData = new ObjectData();
 			string[] values = data.Split(";"[0]);
-			object2.time = System.Convert.ToInt32(values[0].Trim());
-			object2.id = System.Convert.ToInt32(values[1].Trim());
-			object2.x = (int)(UIRelative.aspectCorrection*System.Convert.ToInt32(values[2].Trim()));
-			object2.y = System.Convert.ToInt32(values[3].Trim());
-			objects.Add(object2);
+			objectData.time = System.Convert.ToInt32(values[0].Trim());
+			objectData.id = System.Convert.ToInt32(values[1].Trim());
+			objectData.x = (int)(UIRelative.aspectCorrection*System.Convert.ToInt32(values[2].Trim()));
+			objectData.y = System.Convert.ToInt32(values[3].Trim());
+			objects.Add(objectData);
 		}
 	}
 }
