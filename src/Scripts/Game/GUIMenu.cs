@@ -536,7 +536,7 @@ public class GUIMenu : MonoBehaviour
 			Application.LoadLevel("Trophies");
 		};
 		
-		GUITrophies.whoCalls = 0; //0 means I've been called by MainMenu
+		GUITrophies.whoCalls = GUITrophies.MENU_WINDOW; //0 means I've been called by MainMenu
 	}
 	
 	public void onTouchDownOkClear(UIButton sender)

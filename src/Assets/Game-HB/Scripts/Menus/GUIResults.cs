@@ -152,7 +152,7 @@ public class GUIResults : MonoBehaviour
 		UIAnimation anim = sender.scaleFromTo (0.1f, new Vector3(1, 1, 1), new Vector3(1.2f, 1.2f, 1), Sinusoidal.easeOut);
 		anim.autoreverse = true;
 		anim.onComplete = delegate () {
-			GUITrophies.whoCalls = 1;
+			GUITrophies.whoCalls = GUITrophies.RESULTS_WINDOW;
 			Application.LoadLevel("Trophies");
 		};
 	}

@@ -8,7 +8,7 @@ public class GUITrophies : FadeScreen
 	public const int MENU_WINDOW = 0;
 	public const int RESULTS_WINDOW = 1;
 	
-	public static int whoCalls = 0;       //0 = titlescreen, 1 = results
+	public static int whoCalls = MENU_WINDOW;       //0 = titlescreen, 1 = results
 	
 	private int mFirstAchievInList = 1;
 
@@ -336,7 +336,7 @@ public class GUITrophies : FadeScreen
 	
 	protected override void OnFadeOut()
 	{
-		if (whoCalls == 1)
+		if (whoCalls == RESULTS_WINDOW)
 			Application.LoadLevel("Results");
 		else
 			Application.LoadLevel("Titlescreen");
