@@ -61,7 +61,7 @@ public class GUIGame : MonoBehaviour
 	public const int FX_CODE_VINE_APPEARS 				= 36;
 	public const int FX_CODE_VINE_RUMBLE 				= 37;
 	public const int FX_CODE_ROLLING_STONES 			= 38;
-	public const int FX_CODE_STONEs_WARNING 			= 39;
+	public const int FX_CODE_STONES_WARNING 			= 39;
 	public const int FX_CODE_EAGLE_MOVE 				= 40;
 	public const int FX_CODE_EAGLE_APPEARS 				= 41;
 	public const int FX_CODE_EAGLE_DISSAPEARS 			= 42;
@@ -1135,7 +1135,7 @@ public class GUIGame : MonoBehaviour
 				case (FX_CODE_VINE_APPEARS):			audio.PlayOneShot(sndVinesAppears);		break;
 				case (FX_CODE_VINE_RUMBLE):				audio.PlayOneShot(sndVinesRumble);		break;
 				case (FX_CODE_ROLLING_STONES):			audio.PlayOneShot(sndRollingStones);	break;
-				case (FX_CODE_STONEs_WARNING):			audio.PlayOneShot(sndStoneWarning);		break;
+				case (FX_CODE_STONES_WARNING):			audio.PlayOneShot(sndStoneWarning);		break;
 				case (FX_CODE_EAGLE_APPEARS):			audio.PlayOneShot(sndEagleAppears);		break;
 				case (FX_CODE_EAGLE_DISSAPEARS):		audio.PlayOneShot(sndEagleDissapears);	break;
 				case (FX_CODE_EAGLE_GRAB):				audio.PlayOneShot(sndEagleGrab);		break;

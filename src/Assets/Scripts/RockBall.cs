@@ -86,7 +86,7 @@ public class RockBall : Actor {
 						if(m_timerWarningSFX >= 500)
 						{
 							m_timerWarningSFX = 0;
-							GUIGame.instance.playFx (GUIGame.FX_CODE_STONEs_WARNING);
+							GUIGame.instance.playFx (GUIGame.FX_CODE_STONES_WARNING);
 						}
 						
 						m_timeElapse += dt;
