@@ -14,6 +14,8 @@ public class XmlDataTests
 		Assert.Equal("badger", data.getDataString("config", "name"));
 		Assert.Equal("  badger ", data.getDataString("config", "name", false));
 		Assert.Equal(2, data.getData("world").Count);
+		data = new XmlData("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<xmlData version=\"1.0\"><world><speed>0.25</speed></world></xmlData>");
+		Assert.Equal(0.25f, data.getDataFloat("world", "speed"));
 	}
 
 	[Fact]

@@ -32,7 +32,7 @@ namespace Obnotia.Data
 	            return;
 	        }
 
-	        m_index = HEADER.Length;
+	        m_index += HEADER.Length;
 
 	        while (Read())
 	        {
