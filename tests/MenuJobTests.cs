@@ -179,11 +179,11 @@ public class MenuJobTests : HostTest
 		Host.LoadLevel("Unlockable");
 		Wait(0.5f);
 		Assert.True(Shown("hb_unlockable_01.jpg"));
-		Press("hb_unlockable_arrrowleft_n.png");
+		Press("hb_unlockable_arrrowright_n.png");
 		Assert.False(Shown("hb_unlockable_01.jpg"));
 		Assert.False(Shown("hb_unlockable_02.jpg"));
-		Press("hb_unlockable_arrrowright_n.png");
-		Press("hb_unlockable_arrrowright_n.png");
+		Press("hb_unlockable_arrrowleft_n.png");
+		Press("hb_unlockable_arrrowleft_n.png");
 		Assert.True(Shown("hb_unlockable_08.jpg"));
 		Press("hb_unlockable_08.jpg");
 		Assert.True(Happened("movie hb_intro_honey.mp4"));

@@ -50,13 +50,13 @@ public class GUIUnlockables : FadeScreen
 	
 		UIButton arrowLeft = UIButton.CreateRelative( uiManager, "hb_unlockable_arrrowleft_n.png", "hb_unlockable_arrrowleft_d.png");
 		arrowLeft.PositionFromTopLeft(0.43f,0.17f);
-		arrowLeft.onTouchDown += OnTouchDownRight;
+		arrowLeft.onTouchDown += OnTouchDownLeft;
 		arrowLeft.touchDownSound = sndClick;
 		layout.AddChild( arrowLeft );	
 		
 		UIButton arrowRight = UIButton.CreateRelative( uiManager, "hb_unlockable_arrrowright_n.png", "hb_unlockable_arrrowright_d.png");
 		arrowRight.PositionFromTopLeft(0.43f,0.78f);
-		arrowRight.onTouchDown += OnTouchDownLeft;
+		arrowRight.onTouchDown += OnTouchDownRight;
 		arrowRight.touchDownSound = sndClick;
 		layout.AddChild( arrowRight );	
 
