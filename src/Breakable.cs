@@ -603,6 +603,7 @@ public class Breakable : Actor
 		{
 			isAwaitingDeletion = true;
 			destroyFx();
+			destroyTreeFx();
 		}
 
 		base.Update (dt);

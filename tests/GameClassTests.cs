@@ -171,4 +171,58 @@ public class GameClassTests : HostTest
 		Wait(1f);
 		Assert.DoesNotContain(bees, Entities());
 	}
+
+	[Fact]
+	public void ARockBallTappedAwayAsItReachesTheBadgerDoesNotHurtHim()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		Player player = Game.instance.player;
+		RockBall rock = (RockBall)Game.instance.factory.Create(Factory.ID_ROCK_BALL_1, (int)player.GetX() + 150, (int)player.GetY());
+		for (int i = 0; i < 90 && !player.HitTest(rock); i++)
+		{
+			Wait(GameHost.FRAME);
+		}
+		Vector3 p = rock.GetClip().transform.position;
+		GameHost.Tap(p.x, UnityEngine.Screen.height - p.y);
+		Assert.True(rock.isAwaitingDeletion);
+		Assert.True(player.CanRecievedDamage());
+		Assert.False(Happened("sound sndHit"));
+	}
+
+	[Fact]
+	public void ARockBallsWarningVoiceIsRememberedOnlyWhenItIsShown()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		RockBall.current_voice_appear_rock = -1;
+		GUIGame.instance.ShowMessage("busy", Player.VOICE_GOODNIGHT, 100f, true);
+		for (int i = 0; i < 12; i++)
+		{
+			Game.instance.factory.Create(Factory.ID_ROCK_BALL_1, 900, 300);
+		}
+		Wait(1.2f);
+		Assert.Equal(-1, RockBall.current_voice_appear_rock);
+	}
+
+	[Fact]
+	public void ABeehouseThatScrollsAwayWhileItsTreeShakesTakesTheTreeAlong()
+	{
+		Game.showTutorial = false;
+		StartGame();
+		Breakable beehouse = (Breakable)Game.instance.factory.Create(Factory.ID_BEEHOUSE, 210, (int)Game.instance.player.GetY());
+		Press("hb_attack_n.png", 0f);
+		GameObject tree = null;
+		for (int i = 0; i < 30 && tree == null; i++)
+		{
+			Wait(GameHost.FRAME);
+			tree = Host.objects.FirstOrDefault(o => o.name == "pf_honeybudger_attacktree_tree");
+		}
+		// As Unity plays the effect's clip when it is made.
+		tree.animation.Play("hb_tree_shaking");
+		beehouse.SetX(-150);
+		Wait(2 * GameHost.FRAME);
+		Assert.DoesNotContain(beehouse, Entities());
+		Assert.DoesNotContain(tree, Host.objects);
+	}
 }

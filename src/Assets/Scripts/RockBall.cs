@@ -57,7 +57,7 @@ public class RockBall : Actor {
 					// lamenta do tombo
 				int[] options = new int[]{Player.VOICE_WATCH_ROCKS_6, Player.VOICE_WATCH_ROCKS_7};
 					
-					int randomValue = current_voice_appear_rock = Game.instance.player.SelectVoiceFromOption(options, current_voice_appear_rock);
+					int randomValue = Game.instance.player.SelectVoiceFromOption(options, current_voice_appear_rock);
 					
 					Game.instance.player.SelectVoice(randomValue);
 					
@@ -111,7 +111,7 @@ public class RockBall : Actor {
 						}
 		
 						// hit player
-						if (Game.instance.player.CanRecievedDamage () && Game.instance.player.HitTest (this))
+						else if (Game.instance.player.CanRecievedDamage () && Game.instance.player.HitTest (this))
 						{
 								Destroy (true);
 						}
